@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class SpriteName{
+	public UIAtlas atlas; 
+	public string spriteName;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpriteNameOfAtlas : PropertyAttribute{
+	public string atlas;
+	
+	public SpriteNameOfAtlas(string a){
+		atlas = a;
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[ExecuteInEditMode]
+public class testText : MonoBehaviour {
+
+	public string path;
+
+	// Update is called once per frame
+	void Update () {
+		// Shows each distinct non-whitespace character once, in first-seen order. For example,
+		// "hello world" gives "helowrd". It runs every frame, in edit mode too.
+		string tmp = string.Empty;
+		string s = TextManager.loadString(path).Replace("\n"," ");;
+		for(int i = 0 ; i < s.Length ; i++){
+			char c = s[i];
+			if(!tmp.Contains(string.Empty+c) && !char.IsWhiteSpace(c)){
+				tmp+=c;
+			}
+		}
+		GetComponent<Text>().text = tmp;
+	}
+}
