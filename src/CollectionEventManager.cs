@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System;
 using AndroidPlugin;
 
-public class CollectionEventManager : EventHandler {
+public class CollectionEventManager : AndroidPlugin.EventHandler {
 
 	public override void Adskit_onVideoLoaded(int index)
 	{

@@ -359,8 +359,7 @@ public class Director : MonoBehaviour
         Debug.Log("Mise à jour du Leaderboard");
         LeaderboardManager.submitScore();
         Debug.Log("Mise à jour du CloudManager");
-        CloudManager.Instance.commitCloud();
-        CloudManager.Instance.commitCloudIOS();
+        Cloud.I.onCloudFinish();
     }
 
     public void NextStage()

@@ -66,7 +66,7 @@ public class MusicSource : MonoBehaviour
 	}
     void SkipTo(float p_bpm)
     {
-        // p_bpm is passed as the time argument. At 120 bpm, 16 gives 30 s, which is 1,323,000
+        // p_bpm is the time to skip, in beats. At 120 bpm, 16 gives 8 s, which is 352,800
         // samples at 44100 Hz.
         int l_new_time = (int)(MusicalTime.ToSeconds(p_bpm, Bpm) * Source.clip.frequency);
         while (l_new_time>0)

@@ -1,4 +1,4 @@
-public class MusicalTime
+public partial class MusicalTime
 {
     public int Bars { get; set; }
     public int Beats { get; set; }

@@ -52,6 +52,6 @@ public class MyEventHandler : EventHandler
 	{
 		Debug.Log("Squadron : Cloud Loaded");
 			
-		CloudManager.Instance.onCloudLoaded(data);
+		Cloud.I.DataCloud(data);
 	}
 }

@@ -251,7 +251,7 @@ public class WorldSelectUI : MenuStage
 		
 		// The bottom banner is hidden only when leaving by going back.
 		if( back)
-			PluginScript.Instance.hidePub(PluginProps.AdPos.BOTTOM);
+			PluginScript.Instance.hidePub(0);
     }
 
 
@@ -452,7 +452,7 @@ public class WorldSelectUI : MenuStage
 
 
             if (!InAppManager.adsRemoved)
-                PluginScript.Instance.showPub(PluginProps.AdPos.BOTTOM);
+                PluginScript.Instance.showPub(0);
         }
     }
 
