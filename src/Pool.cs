@@ -37,7 +37,8 @@ public class Pool : MonoBehaviour
     /// </summary>
     public PooledGameobject GetPrefab(string p_name)
     {
-        if (_prefabs_by_name == null)
+        // Rebuilt when the list has changed size, so prefabs added after the first call count.
+        if (_prefabs_by_name == null || _prefabs_by_name.Count != Prefabs.Count)
         {
             _prefabs_by_name = new Dictionary<string, PooledGameobject>();
             for (int i = 0; i < Prefabs.Count; i++)

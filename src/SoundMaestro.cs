@@ -21,7 +21,8 @@ public class SoundMaestro : MonoBehaviour
     }
 
     /// <summary>
-    /// Ambiance loop of each planet, planet 1 first.
+    /// Ambiance loop of each planet, indexed like MusicSource.MusicList: entry N for planet N
+    /// (entry 0 for planet 0, the tutorial).
     /// </summary>
     public List<AudioClip> Ambiances = new List<AudioClip>();
     public string smallExplosionSound = "sfx_ingame_explosion_small";
@@ -47,7 +48,7 @@ public class SoundMaestro : MonoBehaviour
         if (ambianceSound == null)
         {
             ambianceSound = _ambiance_source;
-            ambianceSound.clip = Ambiances[GameManager.selectedPlanet - 1];
+            ambianceSound.clip = Ambiances[GameManager.Instance.currentLevel];
             ambianceSound.loop = true;
         }
         ambianceSound.volume = SoundManager.Instance.noSound ? 0f : 1f;

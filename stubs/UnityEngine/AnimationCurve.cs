@@ -14,6 +14,7 @@ namespace UnityEngine
         }
     }
 
+    [Serializable]
     public class AnimationCurve
     {
         List<Keyframe> _keys = new List<Keyframe>();
@@ -22,17 +23,6 @@ namespace UnityEngine
         {
             get { return _keys.ToArray(); }
             set { _keys = new List<Keyframe>(value ?? new Keyframe[0]); _keys.Sort((p, q) => p.time.CompareTo(q.time)); }
-        }
-        public int length { get { return _keys.Count; } }
-
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-        public int AddKey(Keyframe key)
-        {
-            int i = 0;
-            while (i < _keys.Count && _keys[i].time < key.time) i++;
-            if (i < _keys.Count && _keys[i].time == key.time) return -1;
-            _keys.Insert(i, key);
-            return i;
         }
 
         public float Evaluate(float time)

@@ -26,7 +26,7 @@ namespace UnityEngine
 
         AudioClip _clip;
         [NonSerialized] double _time;
-        [NonSerialized] bool _playing, _paused;
+        [NonSerialized] bool _playing;
         public bool loop;
         public float pitch = 1f;
         public float volume = 1f;
@@ -34,7 +34,7 @@ namespace UnityEngine
         public AudioClip clip
         {
             get { return _clip; }
-            set { if (value != _clip) { _clip = value; _playing = _paused = false; _time = 0; } }
+            set { if (value != _clip) { _clip = value; _playing = false; _time = 0; } }
         }
         public bool isPlaying { get { return _playing; } }
         public float time
@@ -53,10 +53,10 @@ namespace UnityEngine
         {
             if (_clip == null) return;
             if (_playing) _time = 0;
-            _playing = true; _paused = false;
+            _playing = true;
         }
-        public void Pause() { if (_playing) { _playing = false; _paused = true; } }
-        public void Stop() { _playing = _paused = false; _time = 0; }
+        public void Pause() { _playing = false; }
+        public void Stop() { _playing = false; _time = 0; }
 
         internal static void Step(float unscaledDeltaTime)
         {
