@@ -46,7 +46,6 @@ public class UIRootZALRIVIABase : MonoBehaviour {
 	}
 
 	void show(GameObject panel){
-		gameObject.SetActive(true);
 		clearItems();
 		hidePanels();
 		panel.SetActive(true);
