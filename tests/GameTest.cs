@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 
 // Each test gets its own persistentDataPath folder and a fresh engine.
@@ -11,8 +12,7 @@ public abstract class GameTest : IDisposable
 	{
 		dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
-		Engine.Reset();
-		SecurePrefs.reloadKey();
+		Restart();
 	}
 
 	// What a restart of the program keeps: only the prefs file.
@@ -20,6 +20,8 @@ public abstract class GameTest : IDisposable
 	{
 		Engine.Reset();
 		SecurePrefs.reloadKey();
+		// PrefManager keeps its values after the first read: a new program makes a new one.
+		typeof(PrefManager).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 	}
 
 	public virtual void Dispose()
