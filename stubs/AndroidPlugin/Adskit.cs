@@ -10,8 +10,8 @@ namespace AndroidPlugin
 
 		public static void addAdView(string id, AdProvider provider, Enum type, Enum position) { }
 		public static void setKeywords(int index, string[] keywords) { }
-		public static void showAds(int index) { }
-		public static void hideAds(int index) { }
+		public static void showAds(int index) { Callbacks.Log("banner " + index + " requested (no ad loaded)"); }
+		public static void hideAds(int index) { Callbacks.Log("banner " + index + " hidden"); }
 		public static void addInterstitialAd(string id) { }
 		public static void preloadInterstitialAd(int index) { }
 		public static void showInterstitialAd(int index) { Callbacks.Log("no interstitial to show"); }

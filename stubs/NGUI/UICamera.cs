@@ -14,6 +14,7 @@ public class UICamera : MonoBehaviour
 {
 	static List<UICamera> mActive = new List<UICamera>();
 	static GameObject mPressed;
+	static Vector2 mPressPos;
 
 	void OnEnable() { mActive.Add(this); }
 	void OnDisable() { mActive.Remove(this); }
@@ -27,6 +28,7 @@ public class UICamera : MonoBehaviour
 		if (Input.GetMouseButtonDown(0))
 		{
 			mPressed = Raycast(pos);
+			mPressPos = pos;
 			Notify(mPressed, "OnPress", true);
 		}
 		if (Input.GetMouseButtonUp(0) && mPressed != null)
@@ -34,7 +36,8 @@ public class UICamera : MonoBehaviour
 			GameObject go = mPressed;
 			mPressed = null;
 			Notify(go, "OnPress", false);
-			if (Raycast(pos) == go) Notify(go, "OnClick", null);
+			// A drag (a swipe) is no click.
+			if (Raycast(pos) == go && (pos - mPressPos).magnitude <= 40f) Notify(go, "OnClick", null);
 		}
 	}
 

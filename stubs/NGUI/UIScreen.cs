@@ -30,6 +30,8 @@ public static class UIScreen
 			if (w is UILabel) what = string.IsNullOrEmpty(((UILabel)w).text) ? null : Label(((UILabel)w).text);
 			else if (w is UISprite) what = string.IsNullOrEmpty(((UISprite)w).spriteName) ? null : "sprite " + ((UISprite)w).spriteName;
 			else if (w is UITexture) what = ((UITexture)w).mainTexture == null ? null : "texture " + ((UITexture)w).mainTexture.name;
+			// A tint (such as a greyed button) shows as its colour.
+			if (what != null && (w.color.r < 1f || w.color.g < 1f || w.color.b < 1f)) what += " #" + Hex(w.color);
 			Add(items, w.transform, what);
 		}
 		foreach (Graphic g in Object.FindObjectsOfType<Graphic>())
@@ -49,6 +51,12 @@ public static class UIScreen
 		return sb.ToString();
 	}
 
+	static string Hex(Color c)
+	{
+		Color32 c32 = c;
+		return c32.r.ToString("X2") + c32.g.ToString("X2") + c32.b.ToString("X2");
+	}
+
 	static string Label(string text)
 	{
 		return "label \"" + text.Replace("\n", "\\n") + "\"";
@@ -60,6 +68,8 @@ public static class UIScreen
 		Vector2 p = UIRoot.ToScreen(t, Vector3.zero);
 		// Squashed to nothing on an axis: nothing to see.
 		if ((UIRoot.ToScreen(t, Vector3.right) - p).magnitude < 1e-4f || (UIRoot.ToScreen(t, Vector3.up) - p).magnitude < 1e-4f) return;
+		// Off the screen (a page slid away): nothing to see.
+		if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height) return;
 		p = new Vector2((float)System.Math.Round(p.x), (float)System.Math.Round(p.y));
 		Item it;
 		it.pos = p;
