@@ -53,6 +53,7 @@ public class Director : MonoBehaviour
     }
 
     public Boss currentBoss;
+    public int previousBestScore;
 
 
     private const string FILE_NAME = "Levels/Planet%1d/P%1d_Level%2d";
@@ -340,13 +341,14 @@ public class Director : MonoBehaviour
         this.forceActiveState();
         Score.Instance.EndChain();
         ShipSelector.Instance.lockCollider.SetActive(true);
-        // Finishing the first zone of planet 1 clears this flag, which GameStart reads to decide
+        // Finishing the first zone of planet 1 sets this flag, which GameStart reads to decide
         // whether to show the tutorial.
         if (GameManager.selectedPlanet == 1 && GameManager.selectedZone == 0)
         {
-            PrefManager.firstLevelFinished = false;
+            PrefManager.firstLevelFinished = true;
         }
         PrefManager.updateZoneStars(GameManager.Instance.collectedStars, GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
+        this.previousBestScore = PrefManager.getZoneScore(GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
         PrefManager.updateZoneScore(Score.Instance.score, GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
         GameManager.Instance.unlockNextZone();
         this.sendGameDatas();

@@ -117,7 +117,7 @@ public class GoodJobUI : MonoBehaviour
 
 		// Read before the score is saved, so "best" appears only when this run beats the stored
 		// zone score. A tie does not count.
-		int prevScore = PrefManager.getZoneScore(GameManager.selectedPlanet, GameManager.selectedZone, GameManager.selectedHardness);
+		int prevScore = Director.Instance.previousBestScore;
 		best.gameObject.SetActive(Score.Instance.score > prevScore);
 	}
 

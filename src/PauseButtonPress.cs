@@ -4,9 +4,10 @@ public class PauseButtonPress : MonoBehaviour
 {
     public GameObject target;
 
-    void OnPress()
+    void OnPress(bool pressed)
     {
         // Dispatch depends on target's name following the Button_<TYPE> pattern.
-        InGameUIEventHandler.Instance.ClickGameobject(target);
+        if (pressed)
+            InGameUIEventHandler.Instance.ClickGameobject(target);
     }
 }

@@ -8,6 +8,7 @@ public class PlayerHitbox : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter2D(Collider2D p_collider)
 	{
+        if (p_collider.CompareTag("Collectible")) return;
         if (DebugMode.Instance.Invinciblity)
         {
             Squadron.Instance.MainShipController.Shield.showHit();

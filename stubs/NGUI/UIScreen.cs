@@ -18,7 +18,7 @@ public static class UIScreen
 	/// `at (x, y)` in screen pixels (UIRoot.ToScreen of its centre). Visible means the object is
 	/// active in hierarchy, the component enabled, the alpha with every UIRect above it above 0,
 	/// its scale not zero, and something to show (text, sprite name, texture). Sorted by y
-	/// descending, then x, then the line.
+	/// descending, then x, then the line. World sprites (SpriteRenderer) follow the main camera.
 	/// </summary>
 	public static string Describe()
 	{
@@ -41,6 +41,14 @@ public static class UIScreen
 			if (g is Text) what = string.IsNullOrEmpty(((Text)g).text) ? null : Label(((Text)g).text);
 			else if (g is RawImage) what = ((RawImage)g).texture == null ? null : "texture " + ((RawImage)g).texture.name;
 			Add(items, g.transform, what);
+		}
+		// World sprites (ships, enemies, shots, pickups) where the main camera puts them on the screen.
+		Camera cam = Camera.main;
+		foreach (SpriteRenderer r in cam == null ? new SpriteRenderer[0] : Object.FindObjectsOfType<SpriteRenderer>())
+		{
+			Vector3 p = cam.WorldToScreenPoint(r.transform.position);
+			if (r.enabled && r.sprite != null && r.color.a > 0.001f && p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height)
+				Put(items, p, "sprite " + r.sprite.name);
 		}
 		items.Sort((a, b) =>
 			a.pos.y != b.pos.y ? b.pos.y.CompareTo(a.pos.y) :
@@ -70,6 +78,11 @@ public static class UIScreen
 		if ((UIRoot.ToScreen(t, Vector3.right) - p).magnitude < 1e-4f || (UIRoot.ToScreen(t, Vector3.up) - p).magnitude < 1e-4f) return;
 		// Off the screen (a page slid away): nothing to see.
 		if (p.x < 0 || p.x > Screen.width || p.y < 0 || p.y > Screen.height) return;
+		Put(items, p, what);
+	}
+
+	static void Put(List<Item> items, Vector2 p, string what)
+	{
 		p = new Vector2((float)System.Math.Round(p.x), (float)System.Math.Round(p.y));
 		Item it;
 		it.pos = p;

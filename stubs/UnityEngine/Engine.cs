@@ -30,6 +30,8 @@ namespace UnityEngine
             inFrame = true;
             try
             {
+                // A Destroy made between frames (a host or test command) is due before the next frame.
+                ProcessDestroys();
                 Time.BeginFrame();
                 Input.BeginFrame();
                 CallStarts();

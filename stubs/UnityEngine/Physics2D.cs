@@ -113,6 +113,14 @@ namespace UnityEngine
     public static class Physics2D
     {
         static Dictionary<long, Collider2D[]> _contacts = new Dictionary<long, Collider2D[]>();
+        static readonly HashSet<int> _ignored = new HashSet<int>();
+
+        // The project's layer collision matrix (a project setting, given by the host): layers that never meet.
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            int k = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2);
+            if (ignore) _ignored.Add(k); else _ignored.Remove(k);
+        }
 
         internal static void Step()
         {
@@ -141,6 +149,8 @@ namespace UnityEngine
                     if (!a.isTrigger && !b.isTrigger) continue;
                     Rigidbody2D ra = bodies[a], rb = bodies[b];
                     if ((ra == null && rb == null) || ra == rb) continue;
+                    int la = a.gameObject.layer, lb = b.gameObject.layer;
+                    if (_ignored.Contains(Math.Min(la, lb) * 32 + Math.Max(la, lb))) continue;
                     if (b.minY > a.maxY || a.minY > b.maxY || !Overlap(a, b)) continue;
                     Collider2D[] pair = a.id < b.id ? new Collider2D[] { a, b } : new Collider2D[] { b, a };
                     now[((long)pair[0].id << 32) | (uint)pair[1].id] = pair;

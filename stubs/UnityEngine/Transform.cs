@@ -19,6 +19,8 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (ReferenceEquals(p, _parent)) return;
+            // As in Unity, a transform cannot go under itself or its own children: nothing changes.
+            for (Transform q = p; q != null; q = q._parent) if (ReferenceEquals(q, this)) return;
             Vector3 wp = position, ws = lossyScale;
             Quaternion wr = rotation;
             if (_parent != null) _parent.children.Remove(this);
