@@ -1,18 +1,45 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 
-// Each test gets its own persistentDataPath folder and a fresh engine.
+// Each test gets its own persistentDataPath folder and a fresh engine; the log is captured.
 public abstract class GameTest : IDisposable
 {
 	protected readonly string dataPath;
+	readonly TextWriter console = Console.Out;
+	protected readonly StringWriter log = new StringWriter();
 
 	protected GameTest()
 	{
 		dataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
+		Console.SetOut(log);
 		Restart();
+	}
+
+	// Runs the start's command lines; returns what they print.
+	protected static string Run(params string[] lines)
+	{
+		return string.Concat(lines.Select(Commands.Run));
+	}
+
+	protected static int Count(string text, string part)
+	{
+		return Regex.Matches(text, Regex.Escape(part)).Count;
+	}
+
+	// Where the log is now, and the log from such a mark on.
+	protected int Mark()
+	{
+		return log.GetStringBuilder().Length;
+	}
+
+	protected string LogFrom(int start)
+	{
+		return log.ToString().Substring(start);
 	}
 
 	// What a restart of the program keeps: only the prefs file.
@@ -26,6 +53,7 @@ public abstract class GameTest : IDisposable
 
 	public virtual void Dispose()
 	{
+		Console.SetOut(console);
 		Engine.Reset();
 		try { Directory.Delete(dataPath, true); } catch (IOException) { }
 	}

@@ -1,54 +1,15 @@
 using System;
-using System.IO;
-using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
 // The start (host/) and every menu job, driven by the same typed commands as `dotnet run --project host`.
 public class MenuTests : GameTest
 {
-	readonly TextWriter console = Console.Out;
-	readonly StringWriter log = new StringWriter();
-
-	public MenuTests()
-	{
-		Console.SetOut(log);
-	}
-
-	public override void Dispose()
-	{
-		Console.SetOut(console);
-		base.Dispose();
-	}
-
-	// Runs the command lines; returns what they print.
-	static string Run(params string[] lines)
-	{
-		return string.Concat(lines.Select(Commands.Run));
-	}
-
 	// A new start of the program straight into the Menus scene, its home page shown.
 	static void Home()
 	{
 		Scenes.Boot(2);
 		Run("wait 2.5");
-	}
-
-	static int Count(string text, string part)
-	{
-		return Regex.Matches(text, Regex.Escape(part)).Count;
-	}
-
-	// Where the log is now, and the log from such a mark on.
-	int Mark()
-	{
-		return log.GetStringBuilder().Length;
-	}
-
-	string LogFrom(int start)
-	{
-		return log.ToString().Substring(start);
 	}
 
 	[Fact]

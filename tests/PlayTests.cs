@@ -1,0 +1,117 @@
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// The Game scene's jobs, played from the level page with the same typed commands as the start.
+// Zone 1-2 (P01_Level02) is played: zone 1 is the tutorial of the first game.
+public class PlayTests : GameTest
+{
+	// A returning player (tutorial done, zone 1-2 open) goes START, SELECT, GO: zone 1-2 waits for a hold.
+	void Play()
+	{
+		PrefManager.isFirstGame = false;
+		PrefManager.firstLevelFinished = true;
+		PrefManager.setZoneStars(0, 1, 1, 0);
+		Scenes.Boot(2);
+		Run("wait 2.5", "click HOME_START", "wait 2", "click WORLD_SELECT", "wait 3", "click ZONE_GO", "wait 4");
+		Assert.Contains("Loading level : Levels/Planet01/P01_Level02", log.ToString());
+	}
+
+	// The score label (the first ten-digit label on screen).
+	static int Score(string screen)
+	{
+		return int.Parse(Regex.Match(screen, "label \"(\\d{10})\"").Groups[1].Value);
+	}
+
+	[Fact]
+	public void ALevelIsPlayedToItsEndSavedAndContinueLoadsTheNextZone()
+	{
+		Play();
+		Assert.Contains("sprite Laser_Beam", Run("press 240 150", "wait 3", "screen"));
+		Assert.Contains("sprite Ship_0 at (300, 150)", Run("move 300 150", "wait 0.5", "screen"));
+
+		// The page shows the saved score, new best on a first clear; the three stars are saved, zone 3 opens.
+		string end = Run("move 240 150", "wait 25", "screen");
+		Assert.Equal(3, Count(end, "sprite Star_Full"));
+		Assert.Contains("label \"" + PrefManager.getZoneScore(1, 1, 0).ToString("D10") + "\"", end);
+		Assert.Contains("label \"New best score!\"", end);
+		Assert.Equal(3, PrefManager.getZoneStars(1, 1, 0));
+		Assert.True(PrefManager.isZoneAvailable(1, 2, 0));
+
+		int mark = Mark();
+		Run("click Button_Continue", "wait 2");
+		Assert.Contains("Loading level : Levels/Planet01/P01_Level03", LogFrom(mark));
+	}
+
+	[Fact]
+	public void ReleasingSlowsTimeAnotherShipIsPickedAndTouchingAgainFiresItsWeapon()
+	{
+		Play();
+		Run("press 240 150", "wait 3", "release", "wait 1");
+		Assert.Equal(0.15f, Time.timeScale, 3);
+		Assert.Contains("sprite Ship_1 at (240, 150)", Run("click Button_ShipSelect#1", "wait 1", "screen"));
+
+		string dispersed = Run("press 240 150", "wait 1.5", "screen");
+		Assert.Equal(1f, Time.timeScale, 3);
+		Assert.Contains("sprite Homing_Shot", dispersed);
+		Assert.DoesNotContain("Laser_Beam", dispersed);
+	}
+
+	[Fact]
+	public void TheBombClearsEnemyBulletsAndDestroysTheEnemiesOnScreen()
+	{
+		Play();
+		string before = Run("press 240 150", "wait 7.5", "screen");
+		Assert.Contains("sprite Enemy_Bullet", before);
+		Assert.Contains("sprite Enemy_Gunner", before);
+
+		// The gunners are out of the laser's line: only the bomb reaches them.
+		string after = Run("click Button_Bomb", "wait 1.3", "screen");
+		Assert.DoesNotContain("Enemy_Bullet", after);
+		Assert.DoesNotContain("Enemy_Gunner", after);
+		Assert.Contains("sprite Explosion_", after);
+		Assert.True(Score(after) > Score(before));
+	}
+
+	[Fact]
+	public void LosingTheLastShipShowsGameOverAndRetryRestartsTheLevel()
+	{
+		Play();
+		// Held in the line the rammers cross, every ship in turn is hit.
+		string over = Run("press 240 150", "wait 0.5", "move 240 50", "wait 28", "screen");
+		Assert.Contains("label \"Game over\"", over);
+		Assert.Equal(4, Count(over, "sprite Ship_Destroyed"));
+
+		int mark = Mark();
+		string again = Run("release", "click Button_Retry", "wait 3", "screen");
+		Assert.Contains("Loading level : Levels/Planet01/P01_Level02", LogFrom(mark));
+		Assert.Contains("label \"0000000000\"", again);
+		Assert.Contains("sprite Ship_0 at (240, 150)", again);
+	}
+
+	[Fact]
+	public void PauseButtonAndEscapeOpenThePausePageWhereSoundTurnsOffAndResumeGoesOn()
+	{
+		Play();
+		// The pause button shows while the ships are in formation.
+		string paused = Run("press 240 150", "wait 3", "release", "wait 1", "click Button_Pause", "wait 1", "screen");
+		Assert.Contains("label \"Zone 1-2 : Easy\"", paused);
+		Assert.Equal(0f, Time.timeScale);
+
+		Assert.Contains("sprite Sound_Off", Run("click Button_Sound", "wait 0.5", "screen"));
+		Assert.False(PrefManager.soundEnabled);
+
+		Assert.DoesNotContain("label \"Resume\"", Run("click Button_Resume", "wait 1", "screen"));
+		Assert.True(Time.timeScale > 0);
+		Assert.Contains("label \"Resume\"", Run("key Escape", "wait 1", "screen"));
+	}
+
+	[Fact]
+	public void PowerUpsRaiseThePowerLevelAndTheWeaponWithIt()
+	{
+		Play();
+		string s = Run("press 240 150", "wait 16", "screen");
+		Assert.Equal(2, Count(s, "sprite Laser_Beam"));
+		Assert.Equal(1, Count(s, "sprite Level_Dot"));
+	}
+}
