@@ -29,7 +29,7 @@ public static class BossPrefabs
 	}
 
 	static readonly Row[] Phases = {
-		new Row { name = "Arrival", threshold = 1, cooldown = 4, weights = new[] { 0, 0 }, limbs = 1, fade = -1, scroll = true },
+		new Row { name = "Arrival", threshold = 1, weights = new[] { 0, 0 }, fade = -1, scroll = true },
 		new Row { name = "Fight", threshold = 1, vulnerable = true, cooldown = 4, weights = new[] { 1, 0 }, limbs = 1, fade = -1, arms = true },
 		new Row { name = "Wounded", threshold = 0.5f, vulnerable = true, cooldown = 3, weights = new[] { 1, 1 }, limbs = 0.75f, fade = 0, music = "Boss Rage", bob = 4 },
 		new Row { name = "Last stand", threshold = 0.2f, vulnerable = true, cooldown = 2, weights = new[] { 1, 2 }, limbs = 0.5f, fade = 1, bob = 2 },
@@ -44,9 +44,9 @@ public static class BossPrefabs
 		Warning();
 		Drifter bullet = Find(pool, "Enemy_Bullet").GetComponent<Drifter>();
 		// The core's ring leaves a gap straight down; the fan and the arms' V miss a ship right below them.
-		Drifter[] patterns = { Spawner("Boss_Ring", "EnemyBullet", bullet, 8, 0, new[] { 0, 0.5f, 1 }, 2),
-			Spawner("Boss_Fan", "Untagged", bullet, 4, 0.12f, null, 0.5f) };
-		BossLimb arm = Arm(Spawner("Boss_V", "Untagged", bullet, 2, 0.2f, null, 0.5f));
+		Drifter[] patterns = { Pattern("Boss_Ring", "EnemyBullet", bullet, 8, 0, new[] { 0, 0.5f, 1 }, 2),
+			Pattern("Boss_Fan", "Untagged", bullet, 4, 0.12f, null, 0.5f) };
+		BossLimb arm = Arm(Pattern("Boss_V", "Untagged", bullet, 2, 0.24f, null, 0.5f));
 		for (int p = 1; p <= 3; p++)
 			Boss(p, Find(pool, "Planet" + p.ToString("D2") + "_Bloc_" + ArenaBlock.ToString("D2")).GetComponent<ScrollingBlock>(), patterns, arm);
 	}
@@ -81,13 +81,17 @@ public static class BossPrefabs
 	/// A pattern: a short-lived spawner of count bullets, at once (untagged: a fan of the given
 	/// spread) or at each timing (tagged EnemyBullet: a ring, cleared with the bullets).
 	/// </summary>
-	static Drifter Spawner(string name, string tag, Drifter bullet, int count, float spread, float[] timings, float beats)
+	static Drifter Pattern(string name, string tag, Drifter bullet, int count, float spread, float[] timings, float beats)
 	{
 		GameObject go = GamePrefabs.Prefab(name, tag, GamePrefabs.EnemyShotLayer);
 		Drifter d = GamePrefabs.Drift(go, false, new Movement[] { GamePrefabs.Move(0, 0, beats) }, null, new[] { true });
 		ChildSpawn spawn;
 		if (timings != null)
-			spawn = Make.Add<BurstChildSpawn>(go);
+		{
+			BurstChildSpawn burst = Make.Add<BurstChildSpawn>(go);
+			burst.Timings = new List<float>(timings);
+			spawn = burst;
+		}
 		else
 		{
 			TimeChildSpawn once = Make.Add<TimeChildSpawn>(go);
@@ -95,8 +99,6 @@ public static class BossPrefabs
 			once.BaseCooldown = 100;
 			spawn = once;
 		}
-		if (timings != null)
-			((BurstChildSpawn)spawn).Timings = new List<float>(timings);
 		spawn.Children = new List<Drifter>();
 		for (int i = 0; i < count; i++)
 			spawn.Children.Add(bullet);
@@ -120,7 +122,7 @@ public static class BossPrefabs
 		return limb;
 	}
 
-	/// <summary>Moves down then up by 30 units a half, times cycles, then hovers.</summary>
+	/// <summary>Bobs down and up 30 units, beats each way, 32 times, then hovers.</summary>
 	static BossMovementSequence Bob(float beats)
 	{
 		BossMovementSequence s = new BossMovementSequence();

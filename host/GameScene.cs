@@ -366,6 +366,8 @@ public static class GameScene
 		GameObject ship;
 		Pool pool = Make.Add<Pool>(Make.Node(null, "Pool"));
 		pool.Prefabs = GamePrefabs.Build(Planets, Blocks, bulletMaterial, out ship);
+		BossPrefabs.Add(pool.Prefabs, library);
+		TutoPrefabs.Add(pool.Prefabs, library);
 
 		GameObject squadronGo = Make.Node(null, "Squadron");
 		Squadron squadron = Make.Add<Squadron>(squadronGo);
