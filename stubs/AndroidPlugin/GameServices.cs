@@ -1,5 +1,4 @@
 // Stand-in for the Android plugin's GameServices (Google Play Games): never signed in, so sign-in fails and every call made signed out does nothing.
-using System.Collections.Generic;
 using AndroidPlugin.Events;
 
 namespace AndroidPlugin

@@ -10,36 +10,16 @@ public class EventDelegate
 	public delegate void Callback();
 
 	/// <summary>
-	/// One argument of a joined call: a fixed value, an object, or a field/property of that object.
+	/// One argument of a joined call: an object.
 	/// </summary>
 	[Serializable]
 	public class Parameter
 	{
 		public UnityEngine.Object obj;
-		public string field;
-		object mValue;
-
-		public Parameter() { }
-		public Parameter(UnityEngine.Object obj, string field) { this.obj = obj; this.field = field; }
-		public Parameter(object value) { mValue = value; }
 
 		public object value
 		{
-			get
-			{
-				if (mValue != null) return mValue;
-				if (obj != null && !string.IsNullOrEmpty(field))
-				{
-					Type t = obj.GetType();
-					const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-					FieldInfo f = t.GetField(field, flags);
-					if (f != null) return f.GetValue(obj);
-					PropertyInfo p = t.GetProperty(field, flags);
-					if (p != null) return p.GetValue(obj, null);
-				}
-				return obj;
-			}
-			set { mValue = value; }
+			get { return obj; }
 		}
 	}
 
@@ -50,9 +30,6 @@ public class EventDelegate
 
 	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
-
-	public MonoBehaviour target { get { return mTarget; } }
-	public string methodName { get { return mMethodName; } }
 
 	/// <summary>
 	/// One entry per argument of the target method, created on first access.
@@ -157,19 +134,5 @@ public class EventDelegate
 	public static void Add(List<EventDelegate> list, EventDelegate ev)
 	{
 		if (list != null && ev != null) list.Add(ev);
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null) return false;
-		for (int i = 0; i < list.Count; i++)
-		{
-			if (list[i] != null && list[i].mCallback == callback)
-			{
-				list.RemoveAt(i);
-				return true;
-			}
-		}
-		return false;
 	}
 }

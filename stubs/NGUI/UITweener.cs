@@ -32,7 +32,7 @@ public abstract class UITweener : MonoBehaviour
 	public float tweenFactor
 	{
 		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); Sample(mFactor, false); }
+		set { mFactor = Mathf.Clamp01(value); Sample(mFactor); }
 	}
 
 	/// <summary>
@@ -59,15 +59,15 @@ public abstract class UITweener : MonoBehaviour
 	{
 		mStarted = false;
 		mFactor = mDirection < 0f ? 1f : 0f;
-		Sample(mFactor, false);
+		Sample(mFactor);
 	}
 
-	public void Sample(float factor, bool isFinished)
+	public void Sample(float factor)
 	{
-		OnUpdate(Mathf.Clamp01(factor), isFinished);
+		OnUpdate(Mathf.Clamp01(factor));
 	}
 
-	protected abstract void OnUpdate(float factor, bool isFinished);
+	protected abstract void OnUpdate(float factor);
 
 	void Update()
 	{
@@ -103,7 +103,7 @@ public abstract class UITweener : MonoBehaviour
 		if (style == Style.Once && (mDirection > 0f ? mFactor >= 1f : mFactor <= 0f))
 		{
 			mFactor = Mathf.Clamp01(mFactor);
-			Sample(mFactor, true);
+			Sample(mFactor);
 			enabled = false;
 			UITweener before = current;
 			current = this;
@@ -112,7 +112,7 @@ public abstract class UITweener : MonoBehaviour
 		}
 		else
 		{
-			Sample(mFactor, false);
+			Sample(mFactor);
 		}
 	}
 }
@@ -128,7 +128,7 @@ public class TweenPosition : UITweener
 		set { transform.localPosition = value; }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		value = from * (1f - factor) + to * factor;
 	}
@@ -145,7 +145,7 @@ public class TweenScale : UITweener
 		set { transform.localScale = value; }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		value = from * (1f - factor) + to * factor;
 	}
@@ -165,7 +165,7 @@ public class TweenAlpha : UITweener
 		set { UIRect r = GetComponent<UIRect>(); if (r != null) r.alpha = value; }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		value = from * (1f - factor) + to * factor;
 	}
@@ -185,7 +185,7 @@ public class TweenColor : UITweener
 		set { UIWidget w = GetComponent<UIWidget>(); if (w != null) w.color = value; }
 	}
 
-	protected override void OnUpdate(float factor, bool isFinished)
+	protected override void OnUpdate(float factor)
 	{
 		value = Color.Lerp(from, to, factor);
 	}

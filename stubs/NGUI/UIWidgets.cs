@@ -84,9 +84,7 @@ public class UIDrawCall : MonoBehaviour
 	public enum Clipping
 	{
 		None,
-		TextureMask,
 		SoftClip,
-		ConstrainButDontClip,
 	}
 
 	public Material dynamicMaterial;

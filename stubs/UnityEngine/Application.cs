@@ -46,7 +46,6 @@ namespace UnityEngine
         // Inside a frame the load happens at its end; otherwise at once.
         public static void LoadLevel(string name) { Load(_scenes.Find(s => s.name == name), name); }
         public static void LoadLevel(int index) { Load(_scenes.Find(s => s.index == index), "#" + index); }
-        public static AsyncOperation LoadLevelAsync(string name) { return LoadAsync(_scenes.Find(s => s.name == name), name); }
         public static AsyncOperation LoadLevelAsync(int index) { return LoadAsync(_scenes.Find(s => s.index == index), "#" + index); }
 
         static void Load(Scene s, string what)

@@ -1,8 +1,7 @@
-// Stand-in for Unity's coroutine scheduler and Invoke timers, and the yield instructions they wait on.
+// Stand-in for Unity's coroutine scheduler and the yield instructions they wait on.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -22,8 +21,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool finished, atEndOfFrame;
         internal int yieldFrame;
@@ -35,8 +32,6 @@ namespace UnityEngine
     public static partial class Engine
     {
         static readonly List<Coroutine> _coroutines = new List<Coroutine>();
-        sealed class Invocation { internal MonoBehaviour owner; internal string method; internal double due; internal float repeat; internal bool cancelled; }
-        static readonly List<Invocation> _invokes = new List<Invocation>();
 
         // Runs the routine at once up to its first yield, as Unity does.
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -47,7 +42,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, routine = routine };
+            Coroutine c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             _coroutines.Add(c);
             Step(c);
@@ -93,40 +88,10 @@ namespace UnityEngine
             _coroutines.RemoveAll(c => c.finished);
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine c in _coroutines)
-                if (ReferenceEquals(c.owner, owner) && (which == null || which(c))) c.finished = true;
-        }
-
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            _invokes.Add(new Invocation { owner = owner, method = method, due = Time.now + time, repeat = repeat });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
-        {
-            foreach (Invocation i in _invokes)
-                if (ReferenceEquals(i.owner, owner) && (method == null || i.method == method)) i.cancelled = true;
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return _invokes.Exists(i => !i.cancelled && ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-        }
-
-        static void RunInvokes()
-        {
-            foreach (Invocation i in _invokes.ToArray())
-            {
-                if (i.cancelled || Time.now < i.due) continue;
-                if (!i.owner) { i.cancelled = true; continue; }
-                if (i.repeat > 0) i.due += i.repeat; else i.cancelled = true;
-                MethodInfo m = FindMethod(i.owner.GetType(), i.method, null);
-                if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
-                else Call(i.owner, m, null);
-            }
-            _invokes.RemoveAll(i => i.cancelled);
+                if (ReferenceEquals(c.owner, owner)) c.finished = true;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
         public const float FrameTime = 1f / 60f;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> _behaviours = new List<MonoBehaviour>();
-        static readonly List<KeyValuePair<Object, double>> _destroys = new List<KeyValuePair<Object, double>>();
+        static readonly List<Object> _destroys = new List<Object>();
         static readonly List<GameObject> _pending = new List<GameObject>();
         static int _suspend;
         internal static bool inFrame;
@@ -43,7 +43,6 @@ namespace UnityEngine
                 }
                 CallAll(3);
                 RunCoroutines(false);
-                RunInvokes();
                 AudioSource.Step(Time.unscaledDeltaTime);
                 CallAll(4);
                 RunCoroutines(true);
@@ -86,7 +85,6 @@ namespace UnityEngine
             _destroys.Clear();
             _pending.Clear();
             _coroutines.Clear();
-            _invokes.Clear();
             _suspend = 0;
             QuitRequested = false;
             Time.Reset();
@@ -96,18 +94,11 @@ namespace UnityEngine
             PlayerPrefs.Forget();
         }
 
-        // The app goes to the background (true) or comes back (false): OnApplicationPause on active objects.
-        public static void ApplicationPause(bool paused)
-        {
-            foreach (MonoBehaviour b in _behaviours.ToArray())
-                if (!b.destroyed && b.go.activeInHierarchy) Call(b, FindMethod(b.GetType(), "OnApplicationPause", paused), new object[] { paused });
-        }
-
         internal static void LoadScene(Application.Scene s)
         {
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.transform._parent == null && !go.keep) DestroyTree(go);
-            _destroys.RemoveAll(d => !d.Key);
+            _destroys.RemoveAll(d => !d);
             Application.SetLevel(s);
             Time.LevelLoaded();
             Suspend();
@@ -243,24 +234,24 @@ namespace UnityEngine
             bool on = !b.dying && b.enabled && go.activeInHierarchy;
             if (on && !b.live) { b.live = true; Call(b, b.msgs.byPhase[5], null); }
             else if (!on && b.live) { b.live = false; Call(b, b.msgs.byPhase[6], null); }
-            if (!go.activeInHierarchy) StopCoroutines(b, null);
+            if (!go.activeInHierarchy) StopCoroutines(b);
         }
 
         // ---- Destroy ----
 
-        internal static void ScheduleDestroy(Object obj, float t)
+        internal static void ScheduleDestroy(Object obj)
         {
-            _destroys.Add(new KeyValuePair<Object, double>(obj, t > 0 ? Time.now + t : double.MinValue));
+            _destroys.Add(obj);
         }
 
         static void ProcessDestroys()
         {
             for (int pass = 0; pass < 8; pass++)
             {
-                List<KeyValuePair<Object, double>> due = _destroys.FindAll(d => d.Value <= Time.now);
-                if (due.Count == 0) return;
-                _destroys.RemoveAll(d => d.Value <= Time.now);
-                foreach (KeyValuePair<Object, double> d in due) DestroyNow(d.Key);
+                if (_destroys.Count == 0) return;
+                Object[] due = _destroys.ToArray();
+                _destroys.Clear();
+                foreach (Object d in due) DestroyNow(d);
             }
         }
 
@@ -314,8 +305,7 @@ namespace UnityEngine
             MonoBehaviour b = c as MonoBehaviour;
             if (b == null) return;
             b.live = false;
-            StopCoroutines(b, null);
-            CancelInvokes(b, null);
+            StopCoroutines(b);
         }
 
         // ---- Instantiate ----

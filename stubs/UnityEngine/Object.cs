@@ -20,13 +20,12 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public override bool Equals(object o) { return o == null ? destroyed : ReferenceEquals(this, o); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public int GetInstanceID() { return GetHashCode(); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        // Takes effect at the end of the frame (or t seconds of game time later).
-        public static void Destroy(Object obj, float t = 0f)
+        // Takes effect at the end of the frame.
+        public static void Destroy(Object obj)
         {
-            if (obj) Engine.ScheduleDestroy(obj, t);
+            if (obj) Engine.ScheduleDestroy(obj);
         }
         public static void DestroyImmediate(Object obj)
         {
@@ -38,7 +37,6 @@ namespace UnityEngine
             if (go) go.transform.root.gameObject.keep = true;
         }
 
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Instantiate(original, position, rotation); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null); }
 

@@ -116,10 +116,9 @@ namespace UnityEngine
         static readonly HashSet<int> _ignored = new HashSet<int>();
 
         // The project's layer collision matrix (a project setting, given by the host): layers that never meet.
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        public static void IgnoreLayerCollision(int layer1, int layer2)
         {
-            int k = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2);
-            if (ignore) _ignored.Add(k); else _ignored.Remove(k);
+            _ignored.Add(Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2));
         }
 
         internal static void Step()

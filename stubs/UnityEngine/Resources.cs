@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         readonly byte[] _bytes;
         public TextAsset(byte[] bytes) { _bytes = bytes; }
-        public byte[] bytes { get { return _bytes; } }
         public string text { get { return new UTF8Encoding(false).GetString(_bytes).TrimStart('\uFEFF'); } }
     }
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -14,7 +13,6 @@ namespace UnityEngine
 		volatile bool done;
 		Texture2D tex;
 
-		public string url { get; private set; }
 		public string error { get; private set; }
 		public byte[] bytes { get; private set; }
 		public Dictionary<string, string> responseHeaders { get; private set; }
@@ -39,7 +37,6 @@ namespace UnityEngine
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			bytes = new byte[0];
 			responseHeaders = new Dictionary<string, string>();
 			Uri uri;
