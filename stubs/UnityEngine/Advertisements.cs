@@ -29,5 +29,6 @@ namespace UnityEngine.Advertisements
 
 		// For tests only: the next Show plays an ad to its end.
 		public static void TestMakeAdReady() { testAdReady = true; }
+		internal static void Reset() { testAdReady = false; }
 	}
 }

@@ -92,6 +92,7 @@ namespace UnityEngine
             Application.ResetLevel();
             PlayerPrefs.Flush();
             PlayerPrefs.Forget();
+            Advertisements.Advertisement.Reset();
         }
 
         internal static void LoadScene(Application.Scene s)
