@@ -12,8 +12,5 @@ namespace AndroidPlugin
 			if (Callbacks.handler != null) Callbacks.handler.Inapp_onItemPurchaseNOK(itemId);
 		}
 		public static void requestRestoreTransactions() { Callbacks.Log("restore: no purchases found"); }
-
-		// For tests only: answers as if the store had taken payment for itemId.
-		public static void TestPurchasePaid(string itemId) { Callbacks.handler.Inapp_onItemPurchaseOK(itemId); }
 	}
 }
