@@ -127,17 +127,25 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void SocialSignInIsRefusedAndItsButtonsStayGreyed()
+	public void TheFirstLaunchSignsInSocialOpensItsPagesAndSignsOutAndInAndAchievementsAreSubmitted()
 	{
 		Home();
-		Run("click HOME_SOCIAL", "wait 2");
-		Assert.Equal("", Run("click SOCIAL_CONNECT"));
-		Assert.Contains("sign-in failed", log.ToString());
-		string popup = Run("wait 1", "screen");
-		Assert.Contains("label \"Sign in\"", popup);
-		Assert.Contains("label \"Leaderboard\" #808080", popup);
-		Assert.Contains("label \"Achievements\" #808080", popup);
-		Assert.Equal("cannot touch SOCIAL_LEADERBOARD\ncannot touch SOCIAL_ACHIEVEMENTS\n", Run("click SOCIAL_LEADERBOARD", "click SOCIAL_ACHIEVEMENTS"));
+		Assert.Contains("signed in to Google Play Games", log.ToString());
+		string popup = Run("click HOME_SOCIAL", "wait 2", "screen");
+		Assert.Contains("label \"Sign out\"", popup);
+		Assert.Contains("label \"Leaderboard\" at", popup);
+		Run("click SOCIAL_LEADERBOARD", "click SOCIAL_ACHIEVEMENTS");
+		Assert.Contains("open leaderboard page leaderboard_score", log.ToString());
+		Assert.Contains("open achievements page", log.ToString());
+
+		string signedOut = Run("click SOCIAL_CONNECT", "wait 1", "screen");
+		Assert.Contains("label \"Sign in\"", signedOut);
+		Assert.Contains("label \"Achievements\" #808080", signedOut);
+		Assert.Equal("cannot touch SOCIAL_LEADERBOARD\n", Run("click SOCIAL_LEADERBOARD"));
+		Assert.Contains("label \"Achievements\" at", Run("click SOCIAL_CONNECT", "wait 1", "screen"));
+
+		Run("click SOCIAL_CLOSE", "wait 2", "click HOME_MOREGAMES", "wait 1");
+		Assert.Contains("achievement unlocked: achievement_moregames", log.ToString());
 	}
 
 	[Fact]

@@ -138,4 +138,29 @@ public class ProgressTests : GameTest
 		Assert.Equal(5, PrefManager.Instance.ennemiDestroyed.val);
 		Assert.Equal(1, PrefManager.Instance.bossDestroyed.val);
 	}
+
+	[Fact]
+	public void AWonZoneIsKeptInTheCloudAndComesBackWhenTheLocalSaveIsLost()
+	{
+		// A returning player: zone 1-1 won, zone 1-2 open. The first launch signs in.
+		PrefManager.isFirstGame = false;
+		PrefManager.firstLevelFinished = true;
+		PrefManager.updateZoneScore(100, 1, 0, 0);
+		PrefManager.setZoneStars(0, 1, 1, 0);
+		Scenes.Boot(2);
+		Run("wait 2.5", "click HOME_START", "wait 2", "click WORLD_SELECT", "wait 3", "click ZONE_GO", "wait 4", "press 240 150", "wait 25");
+		int stars = PrefManager.getZoneStars(1, 1, 0), score = PrefManager.getZoneScore(1, 1, 0);
+		Assert.True(stars > 0);
+		Assert.Contains("score submitted to leaderboard_score: " + score, log.ToString());
+		Assert.True(File.Exists(Path.Combine(dataPath, "CloudState0.bin")));
+
+		// The local save is lost; the next launch signs in and loads the cloud.
+		Restart();
+		File.Delete(Path.Combine(dataPath, "PlayerPrefs.txt"));
+		Restart();
+		Scenes.Boot(2);
+		string level = Run("wait 2.5", "click HOME_START", "wait 2", "click WORLD_SELECT", "wait 3", "click Zone 2", "wait 1", "screen");
+		Assert.Contains("label \"- Best score " + score.ToString("D10") + " -\"", level);
+		Assert.Equal(stars, Count(level, "sprite Star_Full"));
+	}
 }

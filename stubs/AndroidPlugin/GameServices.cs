@@ -1,33 +1,45 @@
-// Stand-in for the Android plugin's GameServices (Google Play Games): never signed in, so sign-in fails and every call made signed out does nothing.
+// Stand-in for the Android plugin's GameServices (Google Play Games): signs in and out when asked, as on a device with a
+// Play Games account (the state lives for the run); prints achievements, scores and the pages it opens; keeps the cloud
+// state (AppState) in a file per key under persistentDataPath and answers it back on load.
+using System.IO;
 using AndroidPlugin.Events;
 
 namespace AndroidPlugin
 {
 	public static class GameServices
 	{
-		public static bool isSignedIn() { return false; }
+		static bool signedIn;
+
+		public static bool isSignedIn() { return signedIn; }
 		public static void signIn()
 		{
-			Callbacks.Log("sign-in failed: no Google Play Games here");
-			if (Callbacks.handler != null) Callbacks.handler.GameServices_onSignInFailed();
+			signedIn = true;
+			Callbacks.Log("signed in to Google Play Games");
+			if (Callbacks.handler != null) Callbacks.handler.GameServices_onSignInSucceeded();
 		}
-		public static void signOut() { }
+		public static void signOut()
+		{
+			signedIn = false;
+			Callbacks.Log("signed out of Google Play Games");
+		}
+		// A new start of the program is signed out.
+		internal static void Reset() { signedIn = false; }
 
 		public static class Achievements
 		{
 			public class Achievement { public string id; public int currentSteps; }
-			public static void unlock(string id) { }
-			public static void increment(string id, int steps) { }
-			public static void show() { }
+			public static void unlock(string id) { Callbacks.Log("achievement unlocked: " + id); }
+			public static void increment(string id, int steps) { Callbacks.Log("achievement incremented: " + id + " +" + steps); }
+			public static void show() { Callbacks.Log("open achievements page"); }
 			public static void load() { }
 		}
 
 		public static class Leaderboards
 		{
 			public class Score { public string displayRank; public string displayScore; public bool mine; public string scoreHolderDisplayName; }
-			public static void submitScore(string id, long score) { }
-			public static void show(string id) { }
-			public static void showAll() { }
+			public static void submitScore(string id, long score) { Callbacks.Log("score submitted to " + id + ": " + score); }
+			public static void show(string id) { Callbacks.Log("open leaderboard page " + id); }
+			public static void showAll() { Callbacks.Log("open leaderboards page"); }
 		}
 
 		public static class Quests
@@ -60,8 +72,20 @@ namespace AndroidPlugin
 
 		public static class AppState
 		{
-			public static void updateImmediate(int stateKey, byte[] data) { }
-			public static void load(int stateKey) { }
+			// The cloud: one file a key.
+			static string FileOf(int stateKey) { return Path.Combine(UnityEngine.Application.persistentDataPath, "CloudState" + stateKey + ".bin"); }
+
+			public static void updateImmediate(int stateKey, byte[] data)
+			{
+				File.WriteAllBytes(FileOf(stateKey), data);
+				Callbacks.Log("cloud state " + stateKey + " saved: " + data.Length + " bytes");
+			}
+			public static void load(int stateKey)
+			{
+				byte[] data = File.Exists(FileOf(stateKey)) ? File.ReadAllBytes(FileOf(stateKey)) : null;
+				Callbacks.Log("cloud state " + stateKey + " loaded: " + (data == null ? "nothing kept" : data.Length + " bytes"));
+				if (Callbacks.handler != null) Callbacks.handler.GameServices_onStateLoaded(0, stateKey, data);
+			}
 			public static void resolve(int stateKey, string resolvedVersion, byte[] data) { }
 		}
 	}

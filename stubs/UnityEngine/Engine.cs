@@ -93,6 +93,7 @@ namespace UnityEngine
             PlayerPrefs.Flush();
             PlayerPrefs.Forget();
             Advertisements.Advertisement.Reset();
+            AndroidPlugin.GameServices.Reset();
         }
 
         internal static void LoadScene(Application.Scene s)
