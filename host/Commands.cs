@@ -6,7 +6,9 @@ using UnityEngine;
 /// The typed commands of the start, one a line, shared by Program and the tests:
 /// wait SECONDS (frames of 1/60 s), click NAME (the active object of that name, as a finger on
 /// it: OnPress(true), OnPress(false), OnClick), press X Y / move X Y / release (the finger in
-/// screen pixels), key Escape, screen (what a person sees), quit. Input commands run one frame.
+/// screen pixels), key Escape, screen (what a person sees), gui TEXT (the OnGUI button whose text
+/// begins with TEXT), background / foreground (OnApplicationPause(true/false), as when the app
+/// leaves and comes back), quit. Input commands run one frame.
 /// </summary>
 public static class Commands
 {
@@ -35,6 +37,15 @@ public static class Commands
 				break;
 			case "screen":
 				return UIScreen.Describe();
+			case "gui":
+				string text = line.Trim().Substring(3).Trim();
+				if (!GUILayout.Press(text))
+					return "no gui button " + text + "\n";
+				break;
+			case "background":
+			case "foreground":
+				Engine.ApplicationPause(w[0] == "background");
+				return "";
 			case "quit":
 				return null;
 			default:

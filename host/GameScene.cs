@@ -303,6 +303,14 @@ public static class GameScene
 		Also(job.buttonHome, job.onFinish);
 	}
 
+	/// <summary>The debug panel's bar or beat flash: a white screen, seen only while its fade runs.</summary>
+	static UITweener Flash(Transform parent, string name)
+	{
+		UISprite s = Make.Sprite(parent, name, 0, 0, "Flash", 480, 800);
+		s.alpha = 0;
+		return Make.Fade(s.gameObject, 0.3f, 0, 0.2f);
+	}
+
 	/// <summary>The managers of play, the cameras, the bounds, the pool, the squadron and the Director last.</summary>
 	static void Managers(InGameUIEventHandler hud, Camera uiCamera)
 	{
@@ -311,6 +319,8 @@ public static class GameScene
 		Make.Add<TimeHelper>(Make.Node(null, "TimeHelper"));
 		DebugMode debug = Make.Add<DebugMode>(Make.Node(null, "DebugMode"));
 		debug.MusicEnabled = debug.PlayerWeaponsEnabled = debug.FormationEnabled = true;
+		debug.TweenBar = Flash(hud.transform, "FlashBar");
+		debug.TweenBeat = Flash(hud.transform, "FlashBeat");
 		Material bulletMaterial = new Material { name = "Enemy_Bullet" };
 		MaterialColorCycle cycle = Make.Add<MaterialColorCycle>(Make.Node(null, "MaterialColorCycle"));
 		cycle.Materials.Add(bulletMaterial);

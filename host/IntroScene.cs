@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Scene 0, Intro: MagmaIntroScreen loads the Menus scene in the background while it shows the
 /// promoted games (fetched from the network, so empty offline), a progress label and the
-/// "play now" button, named PlayNow, that goes on to the menus.
+/// "play now" button, named PlayNow, that goes on to the menus. ABTesting draws the player's A/B group.
 /// </summary>
 public static class IntroScene
 {
@@ -12,6 +12,10 @@ public static class IntroScene
 		Kept.Ensure();
 		Make.depth = 0;
 		Make.Add<IntroScreenImageCacheManager>(Make.Node(null, "ImageCacheManager"));
+		ABTesting ab = Make.Add<ABTesting>(Make.Node(null, "ABTesting"));
+		ab.ngroups = 2;
+		ab.repartitions = new int[] { 50, 50 };
+		ab.version = "1";
 		Transform root = Scenes.UIRoot();
 		Transform intro = Make.Node(root, "IntroScreen").transform;
 		Make.Label(intro, "Title", 0, 330, "res_intro_title");

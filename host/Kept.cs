@@ -44,6 +44,8 @@ public static class Kept
 				new TextManager.ConfigTranslationFile { path = "Translations/en.txt", language = SystemLanguage.English,
 					extentionAndroid = "", extentionIOS = "", default_ = true, isBase = true } };
 		}
+		// The reminders, scheduled again at each scene's start; its Awake reads the translations.
+		Make.Add<IOSLocalNotif>(Make.Node(null, "IOSLocalNotif"));
 		if (SoundManager.Instance == null)
 		{
 			SoundManager s = Make.Add<SoundManager>(Make.Node(null, "SoundManager"));

@@ -1,4 +1,4 @@
-// Stand-in only (no NGUI counterpart): the "renderer" that lists what a person would see of the NGUI and UnityEngine.UI widgets.
+// Stand-in only (no NGUI counterpart): the "renderer" that lists what a person would see of the NGUI and UnityEngine.UI widgets and of OnGUI.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
@@ -19,6 +19,7 @@ public static class UIScreen
 	/// active in hierarchy, the component enabled, the alpha with every UIRect above it above 0,
 	/// its scale not zero, and something to show (text, sprite name, texture). Sorted by y
 	/// descending, then x, then the line. World sprites (SpriteRenderer) follow the main camera.
+	/// Then what OnGUI drew last frame, in its order: `gui box|label|button "text"`.
 	/// </summary>
 	public static string Describe()
 	{
@@ -56,6 +57,7 @@ public static class UIScreen
 			string.CompareOrdinal(a.line, b.line));
 		StringBuilder sb = new StringBuilder();
 		foreach (Item it in items) sb.Append(it.line).Append('\n');
+		foreach (string d in GUILayout.drawn) sb.Append("gui ").Append(d).Append('\n');
 		return sb.ToString();
 	}
 

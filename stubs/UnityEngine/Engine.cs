@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (not a Unity API): the frame loop, message dispatch, Destroy and Instantiate,
-// driven by the host and the tests through Frame, Run and Reset.
+// driven by the host and the tests through Frame, Run, ApplicationPause and Reset.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -45,6 +45,9 @@ namespace UnityEngine
                 RunCoroutines(false);
                 AudioSource.Step(Time.unscaledDeltaTime);
                 CallAll(4);
+                GUILayout.BeginFrame();
+                CallAll(8);
+                GUILayout.EndFrame();
                 RunCoroutines(true);
                 ProcessDestroys();
             }
@@ -71,6 +74,13 @@ namespace UnityEngine
         {
             int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
             for (int i = 0; i < frames; i++) Frame();
+        }
+
+        // The app leaves (true) or comes back (false): OnApplicationPause to every active and enabled behaviour.
+        public static void ApplicationPause(bool paused)
+        {
+            foreach (MonoBehaviour b in _behaviours.ToArray())
+                if (b.live && !b.destroyed) Call(b, FindMethod(b.GetType(), "OnApplicationPause", paused), new object[] { paused });
         }
 
         // Destroys everything (with OnDisable/OnDestroy) and resets time, input and the loaded scene.
@@ -112,9 +122,9 @@ namespace UnityEngine
 
         internal sealed class Messages
         {
-            internal MethodInfo[] byPhase = new MethodInfo[8];
+            internal MethodInfo[] byPhase = new MethodInfo[9];
         }
-        static readonly string[] _phaseNames = { "Awake", "Start", "FixedUpdate", "Update", "LateUpdate", "OnEnable", "OnDisable", "OnDestroy" };
+        static readonly string[] _phaseNames = { "Awake", "Start", "FixedUpdate", "Update", "LateUpdate", "OnEnable", "OnDisable", "OnDestroy", "OnGUI" };
         static readonly Dictionary<Type, Messages> _messages = new Dictionary<Type, Messages>();
         static readonly Dictionary<string, MethodInfo[]> _methods = new Dictionary<string, MethodInfo[]>();
 
