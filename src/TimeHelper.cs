@@ -185,8 +185,13 @@ public class TimeHelper : MonoBehaviour
 
     #endregion
 
+    /// <summary>
+    /// Back to normal speed with no easing left to drag it back, and no timers.
+    /// </summary>
     public void ResetTime()
     {
+        _timescale_step = 0f;
+        Slow(false);
         _last_real_time_since_startup = 0f;
         _lst_timers.Clear();
         _lst_timers_to_add.Clear();

@@ -97,10 +97,10 @@ public class BossAndTutorialTests : GameTest
 		Assert.Equal(4, Count(Until("Game over", 40), "sprite Ship_Destroyed"));
 		Assert.DoesNotContain("Continue?", Run("wait 2", "screen"));
 
-		// Retried (the first hold after a retry stays slowed: lifted and touched again): beside each arm (the
-		// core's ring crosses right under them) until it explodes, then under the core through its phases to its death.
+		// Retried: beside each arm (the core's ring crosses right under them) until it explodes, then under the
+		// core through its phases to its death.
 		int mark = Mark();
-		Run("release", "click Button_Retry", "wait 3", "press 240 200", "wait 0.5", "release", "wait 0.5", "press 240 200");
+		Run("release", "click Button_Retry", "wait 3", "press 240 200");
 		string armed = Until(s => s.Contains("sprite Boss_01 at (240, 600)") && Count(s, "sprite Boss_Arm") == 2, 40);
 		Assert.Equal(2, Count(armed, "sprite Boss_Arm"));
 		Assert.Contains("To phase 1: Fight", LogFrom(mark));

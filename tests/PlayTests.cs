@@ -1,20 +1,21 @@
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 // The Game scene's jobs, played from the level page with the same typed commands as the start.
-// Zone 1-2 (P01_Level02) is played: zone 1 is the tutorial of the first game.
+// Zone 1-2 (P01_Level02) is played (1-5 for the extra ship): zone 1 is the tutorial of the first game.
 public class PlayTests : GameTest
 {
-	// A returning player (tutorial done, zone 1-2 open) goes START, SELECT, GO: zone 1-2 waits for a hold.
-	void Play()
+	// A returning player (tutorial done, the zone open: 1-2 by default) goes START, SELECT, GO: it waits for a hold.
+	void Play(int zone = 2)
 	{
 		PrefManager.isFirstGame = false;
 		PrefManager.firstLevelFinished = true;
-		PrefManager.setZoneStars(0, 1, 1, 0);
+		PrefManager.setZoneStars(0, 1, zone - 1, 0);
 		Scenes.Boot(2);
 		Run("wait 2.5", "click HOME_START", "wait 2", "click WORLD_SELECT", "wait 3", "click ZONE_GO", "wait 4");
-		Assert.Contains("Loading level : Levels/Planet01/P01_Level02", log.ToString());
+		Assert.Contains("Loading level : Levels/Planet01/P01_Level0" + zone, log.ToString());
 	}
 
 	// The score label (the first ten-digit label on screen).
@@ -41,6 +42,8 @@ public class PlayTests : GameTest
 		int mark = Mark();
 		Run("click Button_Continue", "wait 2");
 		Assert.Contains("Loading level : Levels/Planet01/P01_Level03", LogFrom(mark));
+		// Held, the next zone plays at the first play's speed to its end.
+		Assert.Contains("label \"Good job!\"", Run("press 240 150", "wait 28.5", "screen"));
 	}
 
 	[Fact]
@@ -87,6 +90,35 @@ public class PlayTests : GameTest
 		Assert.Contains("Loading level : Levels/Planet01/P01_Level02", LogFrom(mark));
 		Assert.Contains("label \"0000000000\"", again);
 		Assert.Contains("sprite Ship_0 at (240, 150)", again);
+		// Held, the level plays again at the first play's speed to its end.
+		Assert.Contains("label \"Good job!\"", Run("press 240 150", "wait 28.5", "screen"));
+	}
+
+	[Fact]
+	public void TheExtraShipPickupBringsALostShipBackToTheShipSelectPanel()
+	{
+		// Zone 1-5 drops the extra ship late in the level; the first ship is lost in the rammers' line.
+		Play(5);
+		string lost = Run("press 240 150", "wait 0.5", "move 240 50", "wait 4.5", "move 240 150", "wait 1", "screen");
+		Assert.Equal(1, Count(lost, "sprite Ship_Destroyed"));
+
+		Assert.DoesNotContain("Ship_Destroyed", Run("wait 15", "screen"));
+		Assert.Contains("sprite Ship_0 at (240, 150)", Run("release", "wait 0.5", "click Button_ShipSelect#0", "wait 1", "screen"));
+	}
+
+	[Fact]
+	public void AContinueAfterAnAdResumesTheLevelSlowed()
+	{
+		// With the test's ad ready, losing every ship offers a continue; after the ad the level goes on, slowed.
+		Play();
+		Advertisement.TestMakeAdReady();
+		Assert.Contains("label \"Continue?\"", Run("press 240 150", "wait 0.5", "move 240 50", "wait 28", "screen"));
+
+		int mark = Mark();
+		Run("release", "click Button_Yes", "wait 3");
+		Assert.Contains("[UnityAds] show rewardedVideoZone: Finished", LogFrom(mark));
+		Assert.DoesNotContain("Loading level", LogFrom(mark));
+		Assert.Equal(0.15f, Time.timeScale, 3);
 	}
 
 	[Fact]
