@@ -5,16 +5,6 @@ using Xunit;
 // What the app does around play: reminders, the A/B group, going to the background, the debug panel.
 public class AppTests : GameTest
 {
-	// Zone 1-2 from the level page, as PlayTests plays it, the ships flying.
-	void Play()
-	{
-		PrefManager.isFirstGame = false;
-		PrefManager.firstLevelFinished = true;
-		PrefManager.setZoneStars(0, 1, 1, 0);
-		Scenes.Boot(2);
-		Run("wait 2.5", "click HOME_START", "wait 2", "click WORLD_SELECT", "wait 3", "click ZONE_GO", "wait 4", "press 240 150", "wait 3");
-	}
-
 	[Fact]
 	public void ALaunchSchedulesTheSevenRemindersWithTheirTexts()
 	{
@@ -39,7 +29,9 @@ public class AppTests : GameTest
 	[Fact]
 	public void GoingToTheBackgroundPausesAndReschedulesTheRemindersAndResumeGoesOn()
 	{
+		// Zone 1-2, the ships flying.
 		Play();
+		Run("press 240 150", "wait 3");
 		int mark = Mark();
 		Assert.Contains("label \"Resume\"", Run("background", "wait 1", "screen"));
 		Assert.Equal(7, Count(LogFrom(mark), "[AndroidPlugin] alert at "));
@@ -52,7 +44,9 @@ public class AppTests : GameTest
 	[Fact]
 	public void TheDebugPanelShowsLiveValuesAndItsButtonsDoWhatTheySay()
 	{
+		// Zone 1-2, the ships flying.
 		Play();
+		Run("press 240 150", "wait 3");
 		string panel = Run("screen");
 		Assert.Contains("gui box \"FPS: 60.00\\nTimescale: 1.00\"", panel);
 		Assert.Matches("gui box \"Bar / beat\\\\n[1-9]\\d* / \\d\"", panel);

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using Xunit;
 
 // Each test gets its own persistentDataPath folder and a fresh engine; the log is captured.
 public abstract class GameTest : IDisposable
@@ -40,6 +41,17 @@ public abstract class GameTest : IDisposable
 	protected string LogFrom(int start)
 	{
 		return log.ToString().Substring(start);
+	}
+
+	// A returning player (tutorial done, the zone open: 1-2 by default) goes START, SELECT, GO: it waits for a hold.
+	protected void Play(int zone = 2)
+	{
+		PrefManager.isFirstGame = false;
+		PrefManager.firstLevelFinished = true;
+		PrefManager.setZoneStars(0, 1, zone - 1, 0);
+		Scenes.Boot(2);
+		Run("wait 2.5", "click HOME_START", "wait 2", "click WORLD_SELECT", "wait 3", "click ZONE_GO", "wait 4");
+		Assert.Contains("Loading level : Levels/Planet01/P01_Level0" + zone, log.ToString());
 	}
 
 	// What a restart of the program keeps: only the prefs file.

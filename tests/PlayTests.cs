@@ -7,17 +7,6 @@ using Xunit;
 // Zone 1-2 (P01_Level02) is played (1-5 for the extra ship): zone 1 is the tutorial of the first game.
 public class PlayTests : GameTest
 {
-	// A returning player (tutorial done, the zone open: 1-2 by default) goes START, SELECT, GO: it waits for a hold.
-	void Play(int zone = 2)
-	{
-		PrefManager.isFirstGame = false;
-		PrefManager.firstLevelFinished = true;
-		PrefManager.setZoneStars(0, 1, zone - 1, 0);
-		Scenes.Boot(2);
-		Run("wait 2.5", "click HOME_START", "wait 2", "click WORLD_SELECT", "wait 3", "click ZONE_GO", "wait 4");
-		Assert.Contains("Loading level : Levels/Planet01/P01_Level0" + zone, log.ToString());
-	}
-
 	// The score label (the first ten-digit label on screen).
 	static int Score(string screen)
 	{

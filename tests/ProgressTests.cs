@@ -143,12 +143,9 @@ public class ProgressTests : GameTest
 	public void AWonZoneIsKeptInTheCloudAndComesBackWhenTheLocalSaveIsLost()
 	{
 		// A returning player: zone 1-1 won, zone 1-2 open. The first launch signs in.
-		PrefManager.isFirstGame = false;
-		PrefManager.firstLevelFinished = true;
 		PrefManager.updateZoneScore(100, 1, 0, 0);
-		PrefManager.setZoneStars(0, 1, 1, 0);
-		Scenes.Boot(2);
-		Run("wait 2.5", "click HOME_START", "wait 2", "click WORLD_SELECT", "wait 3", "click ZONE_GO", "wait 4", "press 240 150", "wait 25");
+		Play();
+		Run("press 240 150", "wait 25");
 		int stars = PrefManager.getZoneStars(1, 1, 0), score = PrefManager.getZoneScore(1, 1, 0);
 		Assert.True(stars > 0);
 		Assert.Contains("score submitted to leaderboard_score: " + score, log.ToString());
