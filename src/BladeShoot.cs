@@ -9,6 +9,13 @@ public class BladeShoot : MonoBehaviour {
         }
     }
 
+    void OnDisable() {
+        if (_source != null) {
+            _source.Stop();
+            _source = null;
+        }
+    }
+
     void OnTriggerEnter2D(Collider2D target) {
         if (target.CompareTag("EnemyBullet")) {
             //only if enemy has the right to be reactionate

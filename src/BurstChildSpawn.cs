@@ -14,7 +14,7 @@ public class BurstChildSpawn : ChildSpawn
 	int _current_timing;
 	int _count;
 	float _timing;
-	float _jump;
+	float _jump = 1f;
 	
 	protected override void Awake()
 	{

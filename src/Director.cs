@@ -406,7 +406,9 @@ public class Director : MonoBehaviour
         Drifter new_drifter = Pool.Instance.GetInstance(ev.ShipPrefab.GetComponent<PooledGameobject>()).GetComponent<Drifter>();
         new_drifter.transform.position = ev.StartPosition;
         new_drifter.ParentingAngleOffset = ev.AngleOffset;
-        new_drifter.InitializeParentData();
+        // A tutorial step may end, back in the pool, as soon as it is enabled; it is not set going.
+        if (new_drifter.gameObject.activeSelf)
+            new_drifter.InitializeParentData();
 
         this.CommitShipSpawn();
     }

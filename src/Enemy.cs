@@ -152,6 +152,7 @@ public class Enemy : CachedMonoBehaviour, IColoredElement
                 if (bull.DestroyUponImpact)
                 {
                     p_collider.gameObject.GetComponent<PooledGameobject>().Dispose();
+                    this._blade = null;
                 }
                 else
                 {

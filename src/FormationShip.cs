@@ -55,8 +55,7 @@ public class FormationShip : CachedMonoBehaviour
         {
             if (_movement_target_local_position != null)
             {
-                // The curve scales the average speed. The elapsed time is never advanced here, so
-                // the curve is evaluated at 0 throughout.
+                // The curve scales the average speed, evaluated at the share of p_time elapsed.
                 transform.localPosition = MoveTowards(transform.localPosition, _movement_target_local_position.Value, _movement_step_per_second * TimeHelper.Instance.RealDeltaTime * MovementCurve.Evaluate(_movement_time_elapsed / _movement_target_time));
 
                 // A 0.01 tolerance ends the move, because float steps may never land exactly on
@@ -87,6 +86,8 @@ public class FormationShip : CachedMonoBehaviour
                     }
                 }
             }
+
+            _movement_time_elapsed = Mathf.Min(_movement_time_elapsed + TimeHelper.Instance.RealDeltaTime, _movement_target_time);
         }
 
         // A zero factor means no scaling is pending; a factor of 0 passed in is therefore a no-op.

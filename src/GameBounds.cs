@@ -50,7 +50,7 @@ public class GameBounds : MonoBehaviour
             new Vector3(screen_dimensions.x * 2.0f, screen_dimensions.y * 2.0f * (1.0f + this.OffsetY)));
 
         this.ScreenBorderBounds = new Bounds(
-            new Vector3(this.transform.position.x, this.transform.position.y+screen_dimensions.y, this.transform.position.z),
+            new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z),
             new Vector3(screen_dimensions.x * 2.0f, screen_dimensions.y * 2.0f));
 
 

@@ -198,21 +198,21 @@ public class GameManager : MonoBehaviour {
 	
 	// Méthode servant à l'application de la difficulté sur le rythme de tir des ennemis
 	public float getEnemyFireRate(){
-        // Boss levels always use the index 3 entry. Other levels use the static selectedHardness,
-        // unlike getEnemyHealth, which uses _difficulty.
-        int i = Instance.isBossLevel() ? 3 : selectedHardness;
+        // Boss levels always use the index 3 entry. Other levels use _difficulty, as getEnemyHealth
+        // does, so a game started without a selection uses the inspector difficulty.
+        int i = Instance.isBossLevel() ? 3 : _difficulty;
 		return enemyFireRate[i];
 	}
 	
 	// Méthode servant à l'application de la difficulté sur la vitesse des projectiles
 	public float getEnemyBulletSpeed(){
-        int i = Instance.isBossLevel() ? 3 : selectedHardness;
+        int i = Instance.isBossLevel() ? 3 : _difficulty;
         return enemyBulletSpeed[i];
 	}
 	
 	// Méthode servant à l'application de la difficulté sur la quantité de projectiles tirés
 	public float getEnemyBulletQuantity(){
-        int i = Instance.isBossLevel() ? 3 : selectedHardness;
+        int i = Instance.isBossLevel() ? 3 : _difficulty;
 		float val = enemyBulletQuantity[i];
 		// The quantity is clamped to the range 0 to 1.
 		return Mathf.Clamp01(val);

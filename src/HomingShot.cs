@@ -57,8 +57,9 @@ public class HomingShot : CachedMonoBehaviour
             // With a zero multiplier the curve is skipped, so ElasticityCurveDuration may be zero
             // then.
             float current_elasticity = BaseElasticity + (ElasticityCurveMultiplier == 0 ? 0 : ElasticityCurve.Evaluate(_time_alive / ElasticityCurveDuration)) * ElasticityCurveMultiplier;
-            // Lerp on raw angles can take the long way round when the target crosses the atan2
-            // wrap at pi.
+            // The bearing is taken within pi of the current angle, so the Lerp turns the short way
+            // round even when the target crosses the atan2 wrap at pi.
+            angle_to_target = _current_angle + Mathf.Atan2(Mathf.Sin(angle_to_target - _current_angle), Mathf.Cos(angle_to_target - _current_angle));
             _current_angle = Mathf.Lerp(_current_angle, angle_to_target, current_elasticity * TimeHelper.Instance.MusicFixedDeltaTime);
         }
         // Without a target the last angle is kept and the shot flies straight.

@@ -35,7 +35,7 @@ public class LevelProgress : MonoBehaviour
         float beatsTime = MusicalTime.getBeatsTime(time);
 
         // Past the last beat the marker and bar stay where they were. Example: from 100 to 500 at
-        // p 0.25 gives x 200 and a bar width of 100.
+        // p 0.25 gives x 200 and a bar from the start's centre, 100 plus half its width long.
         if (beatsTime <= GameManager.lastBeatsOfLevel) 
         {
             float p = beatsTime / GameManager.lastBeatsOfLevel;
@@ -47,7 +47,7 @@ public class LevelProgress : MonoBehaviour
             ship.transform.localPosition = pos;
 
             bar.transform.localPosition = start.transform.localPosition;
-            bar.width = Mathf.RoundToInt((to - from) * p);
+            bar.width = Mathf.RoundToInt(start.width / 2f + (to - from) * p);
         }
     }
 

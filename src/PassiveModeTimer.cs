@@ -130,8 +130,8 @@ public class PassiveModeTimer : MonoBehaviour
 
     public void resume()
     {
-        // The value is overwritten, not added, so only the latest pause span is subtracted.
-        _pausedTime = Time.unscaledTime - _startPause;
+        // Spans add up, so every pause of the run is subtracted.
+        _pausedTime += Time.unscaledTime - _startPause;
         _startPause = -1;
         _paused = false;
     }
@@ -186,6 +186,7 @@ public class PassiveModeTimer : MonoBehaviour
         _dir = 0;
         _timing = true;
         _refTime = Time.unscaledTime;
+        _pausedTime = 0f;
     }
 
     public void empty()
@@ -200,6 +201,7 @@ public class PassiveModeTimer : MonoBehaviour
         _timing = false;
         _dir = -1;
         _refTime = Time.unscaledTime;
+        _pausedTime = 0f;
     }
 
     public void refill()

@@ -64,7 +64,8 @@ public class PlayerRespawn : MonoBehaviour
         enabled = true;
         DebugMode.Instance.Invinciblity = true;
 
-        Squadron.Instance.setWeaponEnabled(false);
+        if (!direct)
+            Squadron.Instance.setWeaponEnabled(false);
         
         weaponAllowed = direct;
 
@@ -77,10 +78,10 @@ public class PlayerRespawn : MonoBehaviour
         if (!enabled)
             return;
         enabled = false;
-        weaponAllowed = true;
         // Calls Update directly with _f at 1 to finish the end-of-respawn steps at once, including
-        // turning invincibility off.
+        // turning weapons back on and invincibility off.
         _f = 1;
         Update();
+        weaponAllowed = true;
     }
 }

@@ -39,7 +39,7 @@ public class PowerGauge : MonoBehaviour {
         // wraps. From 0.8, adding 0.5 climbs to 1.0 and then ends at 0.3.
         if (value >= 1f && level != ShipSelector.Instance.maxLevel) {
             _valueFrom--;
-            gauge.fillAmount = _valueFrom;
+            gauge.fillAmount = value - 1f;
         }
         
         if (_f >= 1f) {

@@ -74,6 +74,7 @@ public class Score : MonoBehaviour
 		private set
 		{
 			_currentChainMultiplier = value;
+			refreshScore();
 			refreshMultiply();
 
 			AchievementManager.checkMultiplyAchievements(_currentChainMultiplier);
@@ -157,7 +158,7 @@ public class Score : MonoBehaviour
 	private void refreshScore()
 	{
 		// D10 pads the display to ten digits, such as 0000001600.
-		InGameUIEventHandler.Instance.ScoreLabel.text = ((int)(__total_score + (CurrentChainPoints * CurrentChainMultiplier))).ToString("D10");
+		InGameUIEventHandler.Instance.ScoreLabel.text = ((int)(__total_score + (CurrentChainPoints * (1 + CurrentChainMultiplier)))).ToString("D10");
 	}
 
 	// Met a jour les données du multiplicateur affiché

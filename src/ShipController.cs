@@ -76,8 +76,8 @@ public class ShipController : CachedMonoBehaviour
     {
         base.Awake();
 
-        // Kept disabled so it takes part in no collision. IsProjectionOOB reads only its centre
-        // and size.
+        // Kept disabled so it takes part in no collision. IsProjectionOOB reads only its place
+        // and size, as a disabled collider reports empty bounds.
         ColliderBounds.enabled = false;
 
         _collider = GetComponentInChildren<Collider2D>();
@@ -158,7 +158,7 @@ public class ShipController : CachedMonoBehaviour
     /// </summary>
     public bool IsProjectionOOB(Vector2 p_position_offset)
     {
-        Bounds projected_bounds = new Bounds( ColliderBounds.bounds.center + (Vector3)p_position_offset, ColliderBounds.size );
+        Bounds projected_bounds = new Bounds( ColliderBounds.transform.TransformPoint(ColliderBounds.offset) + (Vector3)p_position_offset, ColliderBounds.size );
         
 		// Checking all 4 corners
 		for (int index_x = 0; index_x < 2; index_x++)

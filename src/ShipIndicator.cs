@@ -57,7 +57,7 @@ public class ShipIndicator : MonoBehaviour
         _collider = GetComponent<BoxCollider>();
     }
 
-    void OnEnabled()
+    void OnEnable()
     {
         selected = false;
         _enabled = false;
@@ -376,7 +376,7 @@ public class ShipIndicator : MonoBehaviour
 
     public void setSelected(bool b)
     {
-        setSelected(b, true);
+        setSelected(b, b);
     }
 
     public void setSelected(bool b, bool highlighted)

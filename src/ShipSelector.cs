@@ -263,15 +263,19 @@ public class ShipSelector : MonoBehaviour
 
     public bool releaseShip(int id)
     {
-        // Ids above 3 are rejected. This does not change the available count.
+        // Ids above 3 are rejected. A revived ship counts as available again.
         if (id >= 4)
             return false;
-        return indicators[id].release(true);
+        if (!indicators[id].release(true))
+            return false;
+        _shipAvailable++;
+        return true;
     }
 
     public void releaseMainShip()
     {
-        indicators[_currentSelected].release(false);
+        if (indicators[_currentSelected].release(false))
+            _shipAvailable++;
         indicators[_currentSelected].enable();
     }
 }

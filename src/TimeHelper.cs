@@ -52,7 +52,7 @@ public class TimeHelper : MonoBehaviour
         // Beat delta is seconds times beats per second, e.g. 0.016s at 120 BPM gives 0.032 beats.
         MusicDeltaTime = Time.deltaTime * (MusicSource.Instance.Bpm / 60f);
         // Real delta ignores Time.timeScale, so it keeps advancing during slow motion and pause;
-        // after ResetTime the first frame measures from zero.
+        // after ResetTime the first frame measures from the reset.
         RealDeltaTime = Time.realtimeSinceStartup - _last_real_time_since_startup;
         RealMusicDeltaTime = RealDeltaTime * (MusicSource.Instance.Bpm / 60f);
         _last_real_time_since_startup = Time.realtimeSinceStartup;
@@ -192,7 +192,7 @@ public class TimeHelper : MonoBehaviour
     {
         _timescale_step = 0f;
         Slow(false);
-        _last_real_time_since_startup = 0f;
+        _last_real_time_since_startup = Time.realtimeSinceStartup;
         _lst_timers.Clear();
         _lst_timers_to_add.Clear();
         _lst_timers_to_remove.Clear();

@@ -8,8 +8,8 @@ public class TutoPhase05_1 : TutoSpawner {
     public override void OnEnable() {
         base.OnEnable();
 
-        PlayerInputs.Instance.InputInterpreter.SubscribeMouseUp(new MouseInputInterpreter.MouseUpHandler(onMouseUp));
         if (PlayerInputs.Instance.MouseDownFlag) {
+            PlayerInputs.Instance.InputInterpreter.SubscribeMouseUp(new MouseInputInterpreter.MouseUpHandler(onMouseUp));
             showHand(new Vector3(0f, -120f, 0f));
         } else {
             nextPhase();

@@ -14,6 +14,7 @@ public class TutoPhase05_2 : TutoSpawner {
     public override void OnEnable() {
         base.OnEnable();
 
+        _destroyed = _hands.Length;
         PlayerInputs.Instance.InputInterpreter.SubscribeMouseHold(new MouseInputInterpreter.MouseHoldHandler(onMouseHold));
         showHands();
     }

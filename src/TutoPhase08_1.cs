@@ -7,8 +7,8 @@ public class TutoPhase08_1 : TutoSpawner {
     public override void OnEnable() {
         base.OnEnable();
 
-        PlayerInputs.Instance.InputInterpreter.SubscribeMouseUp(new MouseInputInterpreter.MouseUpHandler(onMouseUp));
         if (PlayerInputs.Instance.MouseDownFlag) {
+            PlayerInputs.Instance.InputInterpreter.SubscribeMouseUp(new MouseInputInterpreter.MouseUpHandler(onMouseUp));
             showHand(new Vector3(0f, -120f, 0f));
         } else {
             // With no finger down, the step ends right away and the bomb is still granted.

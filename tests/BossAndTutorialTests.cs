@@ -76,6 +76,34 @@ public class BossAndTutorialTests : GameTest
 	}
 
 	[Fact]
+	public void LiftedBeforeEachReleaseStepTheTutorialStillWaitsForEveryShipAndTheBomb()
+	{
+		Scenes.Boot(0);
+		Run("wait 2", "click PlayNow", "wait 3", "click HOME_START", "wait 4", "press 240 150", "wait 0.3", "release");
+		Until("Tuto_Hold", 3);
+		Run("press 240 150");
+		// Lifted once the power is full, before the release step comes: that step ends at once and the
+		// hands come; each later lift keeps the timeline held until every ship is picked.
+		Until(s => ShipSelector.Instance.currentShipPower >= 1, 40);
+		Run("release");
+		Assert.Equal(3, Count(Until("Tuto_Hand", 30), "sprite Tuto_Hand"));
+		for (int i = 1; i <= 3; i++)
+		{
+			Assert.True(Director.Instance.ProgressPaused);
+			Run("click Button_ShipSelect#" + i, "wait 0.5", "press 240 400", "wait 0.3", "release", "wait 0.3");
+		}
+		Until("Tuto_Touch", 10);
+
+		// Lifted again before the second release step: the bomb step holds the timeline through a touch.
+		Run("press 240 150", "wait 1", "release");
+		Until("Tuto_Bomb", 30);
+		Run("press 240 150", "wait 1", "release", "wait 1");
+		Assert.True(Director.Instance.ProgressPaused);
+		Assert.Contains("sprite Bomb_Explosion", Run("click Button_Bomb", "wait 0.2", "screen"));
+		Assert.DoesNotContain("Tuto_", Run("press 240 150", "wait 1", "screen"));
+	}
+
+	[Fact]
 	public void TheBossComesAfterItsWarningLosesItsArmsAndPhasesAndItsDeathEndsTheLevel()
 	{
 		PrefManager.isFirstGame = false;

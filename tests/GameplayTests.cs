@@ -118,6 +118,28 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
+	public void AHomingShotTurnsTheShortWayToATargetAcrossItsLeft()
+	{
+		AddMusicSource();
+		new GameObject("Time").AddComponent<TimeHelper>();
+		GameObject enemy = new GameObject("Enemy");
+		enemy.tag = "EnemyShip";
+		enemy.AddComponent<CircleCollider2D>();
+		enemy.transform.localPosition = new Vector3(-100, 20, 0);
+		GameObject go = new GameObject("Homing_Shot");
+		go.SetActive(false);
+		go.AddComponent<Drifter>().enabled = false;
+		HomingShot shot = go.AddComponent<HomingShot>();
+		shot.BaseElasticity = 3;
+		go.SetActive(true);
+
+		// Heading left and a little down, to a target left and a little up: the bearing crosses pi.
+		shot.Initialize(-0.95f * Mathf.PI);
+		Engine.Run(0.2f);
+		Assert.True(go.GetComponent<Drifter>().HomingDirection.Value.x < -0.9f);
+	}
+
+	[Fact]
 	public void BallBagDrawsEveryValueItsShareBeforeRepeating()
 	{
 		UnityEngine.Random.InitState(7);

@@ -47,6 +47,13 @@ public class PlayTests : GameTest
 		Assert.Equal(1f, Time.timeScale, 3);
 		Assert.Contains("sprite Homing_Shot", dispersed);
 		Assert.DoesNotContain("Laser_Beam", dispersed);
+
+		// Released at the right edge, the other ships form on its left, all on screen.
+		string formed = Run("move 450 150", "wait 1", "release", "wait 1", "screen");
+		Assert.Contains("sprite Ship_1 at (450, 150)", formed);
+		Assert.Contains("sprite Ship_0 at (270, 150)", formed);
+		Assert.Contains("sprite Ship_2 at (330, 150)", formed);
+		Assert.Contains("sprite Ship_3 at (390, 150)", formed);
 	}
 
 	[Fact]
@@ -69,8 +76,9 @@ public class PlayTests : GameTest
 	public void LosingTheLastShipShowsGameOverAndRetryRestartsTheLevel()
 	{
 		Play();
-		// Held in the line the rammers cross, every ship in turn is hit.
-		string over = Run("press 240 150", "wait 0.5", "move 240 50", "wait 28", "screen");
+		// Held where the rammers come into their line, before the homing shots can reach them, every
+		// ship in turn is hit.
+		string over = Run("press 240 150", "wait 0.5", "move 30 50", "wait 28", "screen");
 		Assert.Contains("label \"Game over\"", over);
 		Assert.Equal(4, Count(over, "sprite Ship_Destroyed"));
 
@@ -101,7 +109,7 @@ public class PlayTests : GameTest
 		// With the test's ad ready, losing every ship offers a continue; after the ad the level goes on, slowed.
 		Play();
 		Advertisement.TestMakeAdReady();
-		Assert.Contains("label \"Continue?\"", Run("press 240 150", "wait 0.5", "move 240 50", "wait 28", "screen"));
+		Assert.Contains("label \"Continue?\"", Run("press 240 150", "wait 0.5", "move 30 50", "wait 28", "screen"));
 
 		int mark = Mark();
 		Run("release", "click Button_Yes", "wait 3");

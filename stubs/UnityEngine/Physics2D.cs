@@ -47,6 +47,8 @@ namespace UnityEngine
         {
             get
             {
+                // As in Unity, a disabled collider (or one on an inactive object) has empty bounds at the origin.
+                if (!Live) return new Bounds(Vector3.zero, Vector3.zero);
                 UpdateShape();
                 return new Bounds(new Vector3((minX + maxX) / 2, (minY + maxY) / 2, transform.position.z), new Vector3(maxX - minX, maxY - minY, 0));
             }
