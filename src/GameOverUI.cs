@@ -173,6 +173,8 @@ public class GameOverUI : MonoBehaviour {
                         gameObject.SetActive(false);
                         PlayerInputs.Instance.forceMouseDown(true);
                         particles.SetActive(false);
+                        // A background still leaving would finish when the page next shows and close it.
+                        background.gameObject.SetActive(false);
                     }
                 }
                 break;
@@ -205,6 +207,7 @@ public class GameOverUI : MonoBehaviour {
                     // Restart happens only after the retry button's leave transition ends, so the
                     // hide animation finishes first.
                     if (_selected == "retry") {
+                        _selected = null;
                         _bgTransition.Leave();
                         
                         Game.Instance.visible = true;

@@ -62,7 +62,7 @@ public class LevelSelectUI : MenuStage {
 		if(!_activated)return;
 
 		if (Input.GetMouseButtonDown(0)){
-			_touchStart=Camera.main.WorldToViewportPoint(Input.mousePosition);
+			_touchStart=Input.mousePosition;
 			// Touches outside the yMin..yMax band of screen height never start a swipe.
 			float posY=Input.mousePosition.y/Screen.height;
 			if(posY<yMin || posY>yMax)return;
@@ -74,7 +74,7 @@ public class LevelSelectUI : MenuStage {
 		}
 		
 		if (_mouseDown) {
-			Vector2 screenTouch=Camera.main.WorldToViewportPoint(Input.mousePosition);
+			Vector2 screenTouch=Input.mousePosition;
 			float moveTouch=Mathf.Abs(screenTouch.x-_touchStart.x);
 			// The swipe timer only starts once the finger leaves the dead zone, so the delay
 			// before moving is not counted.
@@ -91,7 +91,7 @@ public class LevelSelectUI : MenuStage {
 		
 		if (Input.GetMouseButtonUp(0) && _mouseDown){
 			_mouseDown=false;
-			Vector2 touchFinal=Camera.main.WorldToViewportPoint(Input.mousePosition);
+			Vector2 touchFinal=Input.mousePosition;
 			float distX=Mathf.Abs(touchFinal.x-_touchStart.x);
 			float timeDiff=Time.time-_swipeTime;
 			if(_maySwipe && timeDiff<=maxTimeToSwipe && distX>=minDistToSwipe){

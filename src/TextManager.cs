@@ -86,7 +86,8 @@ public class TextManager : MonoBehaviour {
 	}
 
 	public static string loadString(string path){
-		return (Resources.Load(removeExtention(path), typeof(TextAsset)) as TextAsset).text;
+		TextAsset asset = Resources.Load(removeExtention(path), typeof(TextAsset)) as TextAsset;
+		return asset == null ? null : asset.text;
 	}
 
 	public static TextParser load(string path, bool isBase){
@@ -135,7 +136,7 @@ public class TextManager : MonoBehaviour {
 		if(initialized == false)
 			init ();
 		foreach (var p in defaultParser) {
-			if (p.contains (index))
+			if (p != null && p.contains (index))
 				return p [index];
 		}
 		return index;

@@ -154,7 +154,7 @@ public class WorldSelectUI : MenuStage
 		
 		if (Input.GetMouseButtonDown(0))
 		{
-			_touchStart = Camera.main.WorldToViewportPoint(Input.mousePosition);
+			_touchStart = Input.mousePosition;
 
             float y = Input.mousePosition.y / Screen.height;
 
@@ -179,7 +179,7 @@ public class WorldSelectUI : MenuStage
 		
 		if (_mouseDown)
 		{
-			Vector2 mouse = Camera.main.WorldToViewportPoint(Input.mousePosition);
+			Vector2 mouse = Input.mousePosition;
 			
 			float dist = Mathf.Abs(mouse.x - _touchStart.x);
 			
@@ -207,7 +207,7 @@ public class WorldSelectUI : MenuStage
 		{
 			_mouseDown = false;
 			
-			Vector2 mouse = Camera.main.WorldToViewportPoint(Input.mousePosition);
+			Vector2 mouse = Input.mousePosition;
 			
 			float dist = Mathf.Abs(mouse.x - _touchStart.x);
 			

@@ -63,6 +63,8 @@ public class MenuTests : GameTest
 		string back = Run("press 100 450", "move 300 450", "release", "wait 1", "press 100 450", "move 300 450", "release", "wait 1", "screen");
 		Assert.Contains("label \"Aurora\"", back);
 		Assert.DoesNotContain("LOCKED", back);
+		// A swipe counts in screen pixels: 27 is over the 24 needed.
+		Assert.Contains("label \"Pyros\"", Run("press 470 450", "move 457 450", "move 443 450", "release", "wait 1", "screen"));
 	}
 
 	[Fact]
@@ -86,11 +88,23 @@ public class MenuTests : GameTest
 		string medium = Run("click ZONE_DOWN", "wait 1.5", "screen");
 		Assert.Contains("label \"Medium\"", medium);
 		Assert.Equal(9, Count(medium, "sprite Zone_Disabled"));
+		// A swipe left of 27 screen pixels, over the 24 needed, raises it again.
+		Assert.Contains("label \"Hard\"", Run("press 300 425", "move 287 425", "move 273 425", "release", "wait 1.5", "screen"));
 
 		int mark = Mark();
 		Assert.Contains("texture Black #000000", Run("click ZONE_GO", "wait 0.5", "screen"));
 		Run("wait 2");
 		Assert.Matches("scene Loading(.|\n)*scene Game", LogFrom(mark));
+	}
+
+	[Fact]
+	public void AMissingTranslationFileLeavesTheOthersInUse()
+	{
+		// One more file configured for the language, not in the resources: it is skipped.
+		Home();
+		TextManager.translate.files.Add(new TextManager.ConfigTranslationFile { path = "Translations/en_GB.txt", language = SystemLanguage.English });
+		TextManager.translate.init();
+		Assert.Contains("label \"Enhanced\"", Run("click HOME_SETTINGS", "wait 3", "screen"));
 	}
 
 	[Fact]
@@ -142,6 +156,8 @@ public class MenuTests : GameTest
 		Assert.Contains("label \"Sign in\"", signedOut);
 		Assert.Contains("label \"Achievements\" #808080", signedOut);
 		Assert.Equal("cannot touch SOCIAL_LEADERBOARD\n", Run("click SOCIAL_LEADERBOARD"));
+		// Opened again while signed out, they stay off.
+		Assert.Equal("cannot touch SOCIAL_ACHIEVEMENTS\n", Run("click SOCIAL_CLOSE", "wait 2", "click HOME_SOCIAL", "wait 2", "click SOCIAL_ACHIEVEMENTS"));
 		Assert.Contains("label \"Achievements\" at", Run("click SOCIAL_CONNECT", "wait 1", "screen"));
 
 		Run("click SOCIAL_CLOSE", "wait 2", "click HOME_MOREGAMES", "wait 1");
