@@ -40,6 +40,7 @@ public class ClipSequence: Sequence
         }
         MusicSource.Instance.UnsubscribeMusicEnd(ClipEnded);
         ClearEndEvents();
+        _paused = false;
     }
 
     public override void Pause()

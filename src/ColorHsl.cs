@@ -36,8 +36,7 @@ public class ColorHsl {
     }
 
     /// <summary>
-    /// Converts from RGB. A grey input gives max == min, so the hue division is 0/0 (NaN);
-    /// saturation is forced to 0 below but the hue cast of NaN is not meaningful.
+    /// Converts from RGB. A grey input gives max == min: hue and saturation are 0.
     /// </summary>
     public ColorHsl(Color c) {
         _a = c.a;
@@ -48,10 +47,12 @@ public class ColorHsl {
         float rgbMaxMinusMin = ( max - min );
         _l = ( max + min ) / 2.0f;
         float tmpHue = 0;
-        // For red-dominant colours % 6 keeps a negative quotient negative, e.g. g=0, b=0.5, range
-        // 1 gives -0.5, so the hue comes out as -30 rather than 330.
-        if( max == c.r )
-            tmpHue = ( ( c.g - c.b ) / rgbMaxMinusMin ) % 6;
+        // For red-dominant colours a negative quotient is wrapped, e.g. g=0, b=0.5, range 1 gives
+        // -0.5 + 6, so the hue comes out as 330.
+        if( rgbMaxMinusMin == 0 )
+            tmpHue = 0;
+        else if( max == c.r )
+            tmpHue = ( ( c.g - c.b ) / rgbMaxMinusMin + 6 ) % 6;
         else if( max == c.g )
             tmpHue = ( ( c.b - c.r ) / rgbMaxMinusMin ) + 2;
         else if( max == c.b )
@@ -95,12 +96,11 @@ public class ColorHsl {
     /// </summary>
     public Color getRGBColor() {
         float chroma = _s * ( 1 - Mathf.Abs( 2 * _l - 1 ) );
-        float tmpHue = _h / 60f;
+        float tmpHue = ( _h % 360 ) / 60f;
         float X = chroma*( 1 - Mathf.Abs( tmpHue % 2 - 1 ) );
         float r = 0.0f, g = 0.0f, b = 0.0f;
 
-        // Each branch covers a 60 degree sextant. A hue of exactly 360 gives tmpHue 6, no branch
-        // matches, and the result is grey at lightness l.
+        // Each branch covers a 60 degree sextant; a hue of 360 is taken as 0.
         if (tmpHue < 1)
         {
             r = chroma;

@@ -69,18 +69,21 @@ public class CompositeSequence: Sequence
 
     public override void Stop()
     {
-        _current_sequence.Stop();
+        if (_current_index >= 0 && _current_index < SubSequences.Count)
+            _current_sequence.Stop();
         ClearEndEvents();
     }
 
     public override void Pause()
     {
-        _current_sequence.Pause();
+        if (_current_index >= 0 && _current_index < SubSequences.Count)
+            _current_sequence.Pause();
     }
 
     public override void Resume()
     {
-        _current_sequence.Resume();
+        if (_current_index >= 0 && _current_index < SubSequences.Count)
+            _current_sequence.Resume();
     }
 
     public override string ToString()

@@ -25,7 +25,7 @@ public class GoodjobStars : MonoBehaviour
 		set {
 			_value = value;
 			for (int i = 0; i < stars.Length; i++)
-				stars[i].setActive(i < GameManager.Instance.collectedStars);
+				stars[i].setActive(i < _value);
 		}
 	}
 

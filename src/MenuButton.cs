@@ -164,7 +164,7 @@ public class MenuButton : MonoBehaviour
 			return;
 		}
 		setDelay(delay);
-		if (GetComponent<Collider>() != null){
+		if (_collider != null){
 			_collider.enabled = false;
 		}
 		_showing = false;

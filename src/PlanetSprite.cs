@@ -60,7 +60,7 @@ public class PlanetSprite : MenuButton
 
 		Vector3 v = _position.from;
 
-		v.x = Mathf.Abs(v.x) * _dir;
+		v.x = Mathf.Abs(v.x) * dir;
 
 		_position.from = v;
 

@@ -317,6 +317,8 @@ public class SoundEventManager : MonoBehaviour {
 	}
 
 	public AudioClipConfig PlayMulti(AudioClipConfig cfg, Action onFinish, float delay = 0){
+		if(cfg == null)
+			return null;
 		AudioSource a = getAudioSource();
 		cfg = cfg.dup();
 		Play(a, cfg, onFinishFreeAudio(a, onFinish), delay);
@@ -398,7 +400,7 @@ public class SoundEventManager : MonoBehaviour {
 			Destroy (gameObject) ;
 		}else{
 			I_ = this;
-			if(transform.parent != null)
+			if(transform.parent == null)
 				DontDestroyOnLoad (this);
 		}
 	}

@@ -33,6 +33,10 @@ public class TranslatedLabel : MonoBehaviour
 
     private void Awake()
     {
+        // Already run from an early setLabel: the base size is set and must not shrink again.
+        if (_inited)
+            return;
+
         _label = GetComponent<UILabel>();
 
         if (_label == null)

@@ -18,7 +18,9 @@ namespace Utils2
 
         public static void reset()
         {
-            timeStart = Time.time - timeStart;
+            timeStart = Time.time;
+
+            timeInPause = 0;
 
             paused = false;
         }
@@ -27,7 +29,7 @@ namespace Utils2
         public static float getTime()
         {
             if (paused)
-                return timeStartPause;
+                return timeStartPause - timeInPause - timeStart;
 
             return Time.time - timeInPause - timeStart;
         }
