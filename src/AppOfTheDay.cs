@@ -54,7 +54,7 @@ public class AppOfTheDay : MonoBehaviour {
 		// Exactly four fields are needed: field 1 is the icon url, field 2 the id logged on click,
 		// field 3 the link opened.
 		if( split.Length ==4 ){
-            UnityEngine.Debug.Log("Load Icon URL : " + url);
+            UnityEngine.Debug.Log("Load Icon URL : " + split[1]);
 			url = split[1];
 			idAppOfDay = split[2];
             url2click = split[3];
@@ -111,10 +111,10 @@ public class AppOfTheDay : MonoBehaviour {
             for (int cpt = 0; cpt < split.Length; cpt++) {
                 if (split[cpt] != string.Empty) {
 					string[] spl = split[cpt].Split(";".ToCharArray());
-					// Line format is package;name;store id;icon;weight. A non-numeric weight makes
-					// int.Parse throw.
-					if(spl.Length==5)
-						lstIOS.Add ( new AppOfTheDayItem(spl[3],spl[0],spl[1],spl[2], int.Parse(spl[4]) ) );
+					// Line format is package;name;store id;icon;weight. A line with a non-numeric
+					// weight is skipped.
+					if(spl.Length==5 && int.TryParse(spl[4], out int weight))
+						lstIOS.Add ( new AppOfTheDayItem(spl[3],spl[0],spl[1],spl[2], weight ) );
 				}	
             }
 			if(lstIOS.Count==0) {
@@ -155,8 +155,8 @@ public class AppOfTheDay : MonoBehaviour {
 		}
         if (currentAppOfDayIos == null) { 
             UnityEngine.Debug.LogWarning("App Of The Day Empty with Weight Method !");
-            // Fallback when weights total 0 or no range matched; an empty list makes this index
-            // throw.
+            // Fallback when weights total 0 or no range matched; an empty list leaves no icon.
+            if (lstIOS.Count == 0) return;
             currentAppOfDayIos = lstIOS[UnityEngine.Random.Range(0, lstIOS.Count)];
         }
         StartCoroutine(loadAppOfTheDayIcon(currentAppOfDayIos.Icon));

@@ -118,10 +118,10 @@ public class AppOfTheDayU5 : MonoBehaviour {
             for (int cpt = 0; cpt < split.Length; cpt++) {
                 if (split[cpt] != string.Empty) {
 					string[] spl = split[cpt].Split(";".ToCharArray());
-					// Line format is package;name;store id;icon;weight. A non-numeric weight makes
-					// int.Parse throw.
-					if(spl.Length==5)
-						lstIOS.Add ( new AppOfTheDayItem(spl[3],spl[0],spl[1],spl[2], int.Parse(spl[4]) ) );
+					// Line format is package;name;store id;icon;weight. A line with a non-numeric
+					// weight is skipped.
+					if(spl.Length==5 && int.TryParse(spl[4], out int weight))
+						lstIOS.Add ( new AppOfTheDayItem(spl[3],spl[0],spl[1],spl[2], weight ) );
 				}	
             }
 			if(lstIOS.Count==0) {
@@ -161,7 +161,8 @@ public class AppOfTheDayU5 : MonoBehaviour {
 		}
         if (currentAppOfDayIos == null) { 
             UnityEngine.Debug.LogWarning("App Of The Day Empty with Weight Method !");
-            // An empty list after filtering makes this index throw.
+            // An empty list after filtering leaves no icon.
+            if (lstIOS.Count == 0) return;
             currentAppOfDayIos = lstIOS[UnityEngine.Random.Range(0, lstIOS.Count)];
         }
         UnityEngine.Debug.Log("currentAppOfDayIos="+currentAppOfDayIos.AppName);

@@ -14,7 +14,7 @@ public class CollectionEventManager : AndroidPlugin.EventHandler {
 	public override void Adskit_onVideoClosed(int index)
 	{
 		Debug.Log("Adskit_onVideoClosed ("+index+")");
-		onvideoend(UnityEngine.Advertisements.ShowResult.Finished);
+		onvideoend(UnityEngine.Advertisements.ShowResult.Skipped);
 		onvideoend = (e)=>{};
 		PluginScript.Instance.Adskit_reload(index);
 	}
@@ -99,6 +99,8 @@ public class CollectionEventManager : AndroidPlugin.EventHandler {
 		foreach(AndroidPlugin.GameServices.Achievements.Achievement i in data)
 		{
 			PluginProps.Achievement ach  = PluginScript.Instance.listAchievements.Find(x=>x.idAndroid.Equals(i.id));
+			if (ach == null)
+				continue;
 			string key = ach.idIOS;
 			if(achievments_step.ContainsKey(key))
 				achievments_step[key] = i.currentSteps;

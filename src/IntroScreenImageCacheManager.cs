@@ -65,8 +65,8 @@ public class IntroScreenImageCacheManager: MonoBehaviour
 			if (fname == string.Empty){
 				b = new byte[0];
 			}
-			FileStream fs = File.OpenRead(Application.persistentDataPath + "/imgcache/"+ fname);
-            b = ReadFully(fs); 
+			using (FileStream fs = File.OpenRead(Application.persistentDataPath + "/imgcache/"+ fname))
+				b = ReadFully(fs);
 			if (targetNotify != null){
 				targetNotify.SendMessage(callbackFunction, SendMessageOptions.DontRequireReceiver);
             }

@@ -18,9 +18,12 @@ public class MyEventHandler : EventHandler
 		// Loads cloud state slot 0 after sign-in, before the home social UI is refreshed.
 		AndroidPlugin.GameServices.AppState.load(0);
 
-		HomeUI.Instance.refreshSocial();
+        if (Application.loadedLevelName == "Home")
+        {
+		    HomeUI.Instance.refreshSocial();
 
-        HomeUI.Instance.socialPopup.refresh();
+            HomeUI.Instance.socialPopup.refresh();
+        }
 	}
 
 	public override void GameServices_onSignInCanceled()

@@ -715,11 +715,16 @@ public class PluginScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// An unknown id gives -1, and listLeaderboards[-1] throws.
+	/// An unknown id is logged and opens nothing.
 	/// </summary>
 	public void showLeaderboard(string id)
 	{
 		int i = leaderboardExist(id);
+		if (i == -1)
+		{
+			Debug.LogError("leaderboard -"+ id + "- not found");
+			return;
+		}
 		AndroidPlugin.GameServices.Leaderboards.show(listLeaderboards[i].idAndroid);
 	}
 

@@ -49,6 +49,10 @@ public class Quest : MonoBehaviour {
 		}
         CollectionEventManager.eventGameServices_onQuestCompleted += completed;
 	}
+
+	void OnDestroy () {
+		CollectionEventManager.eventGameServices_onQuestCompleted -= completed;
+	}
 	
 	void completed(GameServices.Quests.Quest quest) {
 		if (quest.state == GameServices.Quests.Quest.State.Completed && quest.currentMilestone.state == GameServices.Quests.Milestone.State.claimable)

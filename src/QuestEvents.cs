@@ -111,7 +111,7 @@ public class QuestEvents : MonoBehaviour {
 		{
 			this.q = q;
 			pref.f.onchange += changed_;
-			changed(pref.f.val);
+			changed_(pref.f.val);
 		}
 
 		public override string name ()
@@ -220,7 +220,14 @@ public class QuestEvents : MonoBehaviour {
 		// Subscribes after requesting the load; this depends on the result arriving
 		// asynchronously, after the subscription is in place.
 		GameServices.Events.load(true);
+		CollectionEventManager.eventGameServices_onQuestEventResult -= onSyncEvents;
 		CollectionEventManager.eventGameServices_onQuestEventResult += onSyncEvents;
+	}
+
+	void OnDestroy()
+	{
+		CollectionEventManager.eventGameServices_onSignInSucceeded -= Connected;
+		CollectionEventManager.eventGameServices_onQuestEventResult -= onSyncEvents;
 	}
 
 }

@@ -45,7 +45,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
     public bool isUrlInCache(string url)
     {
         string fileName = getFilename(url);
-        // A URL with no letters or digits gives an empty name and counts as not cached.
+        // An empty URL gives an empty name and counts as not cached.
         if (fileName == string.Empty)
         {
             return false;
@@ -67,9 +67,6 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
             return;
         }
 
-        // LoadImage replaces this 72x72 size with the size of the stored image.
-        Texture2D tmp = new Texture2D(72, 72, TextureFormat.ARGB32, false);
-
         if (isUrlInCache(url))
         {
             //fichier present en cache
@@ -79,6 +76,8 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
                 return;
             }
 
+            // LoadImage replaces this 72x72 size with the size of the stored image.
+            Texture2D tmp = new Texture2D(72, 72, TextureFormat.ARGB32, false);
             string path = Application.persistentDataPath + "/" + filename;
             byte[] data;
             using (FileStream input = File.OpenRead(path))
@@ -153,10 +152,11 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
         {
             if (s != null)
             {
-                s.mainTexture = www.texture;
+                Texture2D texture = www.texture;
+                s.mainTexture = texture;
 
                 //ecriture du payload dans le fichier local
-                WriteFully(Application.persistentDataPath + "/" + getFilename(url), www.texture.EncodeToPNG());
+                WriteFully(Application.persistentDataPath + "/" + getFilename(url), texture.EncodeToPNG());
 
                 if (appOfDay)
                 {
@@ -171,6 +171,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
         {
             s.gameObject.SetActive(false);
         }
+        www.Dispose();
     }
 
     public static string Txt2Alphanumeric(string Text)
@@ -193,6 +194,11 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
             if ("abcdefghijklmnopqrstuvwxyz1234567890".Contains(c.ToString()))
             {
                 nonAlphanumericPortion.Append(c);
+            }
+            else
+            {
+                // Any other character is kept as its code, so "a/b" and "a.b" get files of their own.
+                nonAlphanumericPortion.Append('_').Append(((int)c).ToString("x4"));
             }
         }
 

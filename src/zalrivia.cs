@@ -48,7 +48,7 @@ public class zalrivia : MonoBehaviour {
 	// Fail auto retry
 	private int trycount = 0;
 	
-	public static string apiUrl = "http://api.renrivan.example/api/zalrivia.ashx";
+	public static string apiUrl = "https://api.renrivan.example/api/zalrivia.ashx";
 	void Start(){ }
 
 	IEnumerator DelayedZALRIVIAStartForDebug(){

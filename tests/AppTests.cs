@@ -1,8 +1,10 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
-// What the app does around play: reminders, the A/B group, going to the background, the debug panel.
+// What the app does around play: reminders, the A/B group, promoted games, video ads, going to the background, the debug panel.
 public class AppTests : GameTest
 {
 	[Fact]
@@ -24,6 +26,40 @@ public class AppTests : GameTest
 		int mark = Mark();
 		Scenes.Boot(0);
 		Assert.Contains(track, LogFrom(mark));
+	}
+
+	[Fact]
+	public void TheIntroShowsAPromotedGameWithItsCachedIconAndLetsTheIconFileGo()
+	{
+		// The promoted games and an icon, kept by a launch a moment ago.
+		string icon = Path.Combine(dataPath, "imgcache", "httpscdnexampleiconpng");
+		Directory.CreateDirectory(Path.GetDirectoryName(icon));
+		File.WriteAllText(Path.Combine(dataPath, "mmusiaprehomejsoncache"), "{\"OK\":1,\"items\":[{\"appid\":\"1\",\"name\":\"Other game\","
+			+ "\"pname\":\"com.example.other\",\"url\":\"https://store.example/other\",\"iconurl\":\"https://cdn.example/icon.png\"}]}");
+		File.WriteAllBytes(icon, new Texture2D(4, 4, TextureFormat.ARGB32, false).EncodeToPNG());
+		Scenes.Boot(0);
+		Assert.Contains("label \"Other game\"", Run("wait 1", "screen"));
+		// No stream is left open on the icon: it opens for this test alone.
+		using (new FileStream(icon, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+	}
+
+	[Fact]
+	public void AVideoClosedBeforeItsRewardCountsAsSkipped()
+	{
+		Scenes.Boot(0);
+		AndroidPlugin.EventHandler plugin = new CollectionEventManager();
+		ShowResult result = ShowResult.Failed;
+		CollectionEventManager.onvideoend += r => result = r;
+		plugin.Adskit_onVideoClosed(0);
+		Assert.Equal(ShowResult.Skipped, result);
+
+		// Rewarded, then closed: finished, told once.
+		int told = 0;
+		CollectionEventManager.onvideoend += r => { result = r; told++; };
+		plugin.Adskit_onVideoReward(0);
+		plugin.Adskit_onVideoClosed(0);
+		Assert.Equal(ShowResult.Finished, result);
+		Assert.Equal(1, told);
 	}
 
 	[Fact]

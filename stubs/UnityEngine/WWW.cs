@@ -33,6 +33,9 @@ namespace UnityEngine
 
 		internal override bool keepWaiting { get { return !done; } }
 
+		// Unity frees the request's native memory here; the stand-in holds none.
+		public void Dispose() { }
+
 		public WWW(string url) : this(url, null, null) { }
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
