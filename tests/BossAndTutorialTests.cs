@@ -104,6 +104,26 @@ public class BossAndTutorialTests : GameTest
 	}
 
 	[Fact]
+	public void RestartedFromPauseTheTutorialWaitsForEveryShipAgain()
+	{
+		Scenes.Boot(0);
+		Run("wait 2", "click PlayNow", "wait 3", "click HOME_START", "wait 4");
+		for (int play = 0; play < 2; play++)
+		{
+			Run("press 240 150", "wait 0.3", "release");
+			Until("Tuto_Hold", 3);
+			Run("press 240 150");
+			Until("Tuto_Release", 40);
+			Run("release");
+			Until("Tuto_Hand", 4);
+			for (int i = 1; i <= 3; i++)
+				Run("click Button_ShipSelect#" + i, "wait 0.5", "press 240 400", "wait 0.3", "release", "wait 0.3");
+			Assert.Contains("sprite Tuto_Touch", Until("Tuto_Touch", 3));
+			Run("click Button_Pause", "wait 1", "click Button_Restart", "wait 4");
+		}
+	}
+
+	[Fact]
 	public void TheBossComesAfterItsWarningLosesItsArmsAndPhasesAndItsDeathEndsTheLevel()
 	{
 		PrefManager.isFirstGame = false;

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -21,7 +22,10 @@ public class PlayTests : GameTest
 		Assert.Contains("sprite Ship_0 at (300, 150)", Run("move 300 150", "wait 0.5", "screen"));
 
 		// The page shows the saved score, new best on a first clear; the three stars are saved, zone 3 opens.
-		string end = Run("move 240 150", "wait 25", "screen");
+		// The scenery covers the screen down to its bottom edge as it scrolls.
+		Run("move 240 150", "wait 5");
+		Assert.True(Scrolling.Instance.Blocks.Min(b => b.CurrentBounds.min.y) <= Camera.main.transform.position.y - Camera.main.orthographicSize);
+		string end = Run("wait 20", "screen");
 		Assert.Equal(3, Count(end, "sprite Star_Full"));
 		Assert.Contains("label \"" + PrefManager.getZoneScore(1, 1, 0).ToString("D10") + "\"", end);
 		Assert.Contains("label \"New best score!\"", end);
