@@ -21,10 +21,11 @@ public class PlayTests : GameTest
 		Assert.Contains("sprite Laser_Beam", Run("press 240 150", "wait 3", "screen"));
 		Assert.Contains("sprite Ship_0 at (300, 150)", Run("move 300 150", "wait 0.5", "screen"));
 
-		// The page shows the saved score, new best on a first clear; the three stars are saved, zone 3 opens.
 		// The scenery covers the screen down to its bottom edge as it scrolls.
 		Run("move 240 150", "wait 5");
 		Assert.True(Scrolling.Instance.Blocks.Min(b => b.CurrentBounds.min.y) <= Camera.main.transform.position.y - Camera.main.orthographicSize);
+
+		// The page shows the saved score, new best on a first clear; the three stars are saved, zone 3 opens.
 		string end = Run("wait 20", "screen");
 		Assert.Equal(3, Count(end, "sprite Star_Full"));
 		Assert.Contains("label \"" + PrefManager.getZoneScore(1, 1, 0).ToString("D10") + "\"", end);
