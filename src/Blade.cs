@@ -28,7 +28,7 @@ public class Blade : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D target) {
         if (target.CompareTag("EnemyBullet")) {
             //only if enemy has the right to be reactionate
-            if (target.GetComponent<EnemyBullet>().PlayerWeaponReactif || (int)GameManager.Instance.difficulty == (int)GameManager.DIFFICULTY.EASY) {
+            if (target.GetComponent<EnemyBullet>().PlayerWeaponReactif || GameManager.Instance.difficulty == GameManager.DIFFICULTY.EASY) {
                 target.GetComponent<PooledGameobject>().Dispose();
             }
         }

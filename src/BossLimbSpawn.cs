@@ -24,7 +24,7 @@ public class BossLimbSpawn : IGuiItem, IListGuiItem
         {
             Limb = Limb,
             RelativePosition = RelativePosition,
-        } as IListGuiItem;
+        };
     }
 
     public ReflectionGUIAttributes.DrawElement GetDrawDelegate ()
