@@ -585,14 +585,14 @@ public class Cloud : MonoBehaviour {
 				return;
 			int end = index + l;
 			int s = Mathf.Min(size,BitConverter.ToInt32(b,index));
-			index += (int)sizeof(Int32);
+			index += sizeof(Int32);
 			
 			for(int i=0;i<s;i++)
 			{
 				if(end - index < sizeof(Int32))
 					return;
 				int ll = BitConverter.ToInt32(b,index);
-				index+=(int)sizeof(Int32);
+				index+=sizeof(Int32);
 				switch(solve)
 				{
 				case resolver.resolveLarger:
@@ -644,7 +644,7 @@ public class Cloud : MonoBehaviour {
 				return;
 			int end = index + length;
 			int s = Mathf.Min(size,BitConverter.ToInt32(data,index));
-			index += (int)sizeof(Int32);
+			index += sizeof(Int32);
 			
 			for(int i=0;i<s;i++)
 			{
@@ -713,9 +713,9 @@ public class Cloud : MonoBehaviour {
 				return;
 			int end = index + l;
 			int sx = Mathf.Min(sizeX,BitConverter.ToInt32(b,index));
-			index += (int)sizeof(Int32);
+			index += sizeof(Int32);
 			int sy = Mathf.Min(sizeY,BitConverter.ToInt32(b,index));
-			index += (int)sizeof(Int32);
+			index += sizeof(Int32);
 			for(int i=0;i<sx;i++)
 			{
 				for(int j=0;j<sy;j++)
@@ -723,7 +723,7 @@ public class Cloud : MonoBehaviour {
 					if(end - index < sizeof(Int32))
 						return;
 					int ll = BitConverter.ToInt32(b,index);
-					index+=(int)sizeof(Int32);
+					index+=sizeof(Int32);
 					switch(solve)
 					{
 					case resolver.resolveLarger:
@@ -781,9 +781,9 @@ public class Cloud : MonoBehaviour {
 				return;
 			int end = index + l;
 			int sx = Mathf.Min(sizeX,BitConverter.ToInt32(b,index));
-			index += (int)sizeof(Int32);
+			index += sizeof(Int32);
 			int sy = Mathf.Min(sizeY,BitConverter.ToInt32(b,index));
-			index += (int)sizeof(Int32);
+			index += sizeof(Int32);
 			for(int i=0;i<sx;i++)
 			{
 				for(int j=0;j<sy;j++)
