@@ -577,7 +577,7 @@ public class Director : MonoBehaviour
             }
         }
 
-        if (GameManager.Instance.collectedStars >= 3)
+        if (GameManager.Instance.collectedStars >= GameManager.ZONE_STARS)
         {
             AchievementManager.submitAchievement("com.renrivan.game.Squadron.3Stars");
         }
