@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour {
 		_instance = this;
 		_currentLevel = selectedPlanet < 0 ? startPlanet : selectedPlanet;
 		_currentZone = selectedZone < 0 ? startZone : selectedZone;
-		_difficulty = selectedHardness < 0 ? (int)difficulty : (int)selectedHardness;
+		_difficulty = selectedHardness < 0 ? (int)difficulty : selectedHardness;
 	}
 
 	public bool isTuto{
