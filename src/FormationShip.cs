@@ -44,8 +44,7 @@ public class FormationShip : CachedMonoBehaviour
         Vector2 dir = delta.normalized;
         float distance = delta.magnitude;
 
-        Vector2 v = v1 + (dir * Mathf.Min(f, distance));
-        return v;
+        return v1 + (dir * Mathf.Min(f, distance));
     }
 
     private void Update()
