@@ -13,21 +13,21 @@ public class AppOfTheDayTexture : MonoBehaviour {
         if (!AutoCallback) {
             return;
         }
-        Button b = GetComponent<Button>();
-        if (b == null) {
+        Button button = GetComponent<Button>();
+        if (button == null) {
             // Falls back to a button on the parent; transform.parent must exist when no button is
             // on this object.
-            b = transform.parent.GetComponent<Button>();
+            button = transform.parent.GetComponent<Button>();
         }
-        if (b != null) {
-            b.onClick.AddListener(AppOfTheDayU5.Instance.Clicked);
+        if (button != null) {
+            button.onClick.AddListener(AppOfTheDayU5.Instance.Clicked);
         }
-        AdvancedButton b2 = GetComponent<AdvancedButton>();
-        if (b2 == null) {
-            b2 = transform.parent.GetComponent<AdvancedButton>();
+        AdvancedButton advancedButton = GetComponent<AdvancedButton>();
+        if (advancedButton == null) {
+            advancedButton = transform.parent.GetComponent<AdvancedButton>();
         }
-        if (b2 != null) {
-            b2.onClick.AddListener(AppOfTheDayU5.Instance.Clicked);
+        if (advancedButton != null) {
+            advancedButton.onClick.AddListener(AppOfTheDayU5.Instance.Clicked);
         }
     }
 

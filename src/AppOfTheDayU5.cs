@@ -27,10 +27,10 @@ public class AppOfTheDayU5 : MonoBehaviour {
 	public static AppOfTheDayU5 Instance {
 		get { 
 			if(instance == null) {
-                AppOfTheDayU5[] i = FindObjectsOfType<AppOfTheDayU5>();
-                foreach (AppOfTheDayU5 ii in i) {
-                    if (ii.transform.parent == null) {
-                        instance = ii;
+                AppOfTheDayU5[] managers = FindObjectsOfType<AppOfTheDayU5>();
+                foreach (AppOfTheDayU5 manager in managers) {
+                    if (manager.transform.parent == null) {
+                        instance = manager;
                     }
                 }
 			}
