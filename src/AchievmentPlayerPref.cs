@@ -90,7 +90,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
     }
 
     [System.Serializable]
-    public class A : ObservableRoot
+    public class ObservableInt : ObservableRoot
     {
         public ScriptFieldIntObservable preference;
         public override int getval()
@@ -99,7 +99,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
         }
     }
     [System.Serializable]
-    public class B:ObservableRoot
+    public class ObservableArrayInt:ObservableRoot
     {
         public ScriptFieldPlayerPreferenceArrayInt preference;
         public int index=0;
@@ -115,7 +115,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
         }
     }
     [System.Serializable]
-    public class C : ObservableRoot
+    public class ObservableArray2DInt : ObservableRoot
     {
         public ScriptFieldPlayerPreferenceArray2DInt preference;
         public int index1=0;
@@ -132,7 +132,7 @@ public class AchievmentPlayerPref : MonoBehaviour {
     }
 
     [System.Serializable]
-    public class D : ObservableRoot
+    public class ObservableBool : ObservableRoot
     {
         public ScriptFieldPlayerPreferenceBool preference;
         public override int getval()
@@ -158,10 +158,10 @@ public class AchievmentPlayerPref : MonoBehaviour {
         }
     }
     public GameObject defaultObservable;
-    public List<A> observers;
-    public List<B> observersArrayInt;
-    public List<C> observersArray2DInt;
-    public List<D> observersBool;
+    public List<ObservableInt> observers;
+    public List<ObservableArrayInt> observersArrayInt;
+    public List<ObservableArray2DInt> observersArray2DInt;
+    public List<ObservableBool> observersBool;
 
     public IEnumerable<ObservableRoot> observables() {
         foreach (ObservableRoot o in observers) {
@@ -253,11 +253,11 @@ public class AchievmentPlayerPref : MonoBehaviour {
             // Reset after flushing so each queued submission runs once.
             toSchedule=()=>{};
         }
-        bool b = GameServices.isSignedIn();
+        bool signedInNow = GameServices.isSignedIn();
         // Loads achievements once on the first transition to signed in.
-        if (b && !signedin) {
-            signedin = b;
-            if (b) {
+        if (signedInNow && !signedin) {
+            signedin = signedInNow;
+            if (signedInNow) {
                 GameServices.Achievements.load();
             }
         }
