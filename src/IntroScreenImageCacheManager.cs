@@ -51,11 +51,11 @@ public class IntroScreenImageCacheManager: MonoBehaviour
 		WriteFully(Application.persistentDataPath + "/imgcache/" + getFilename(url),b);
 	}
 
-	public void getImageCache(IntroScreenButton obj, string url,GameObject targetNotify, string callbackFunction, string appName, string urlMarket){
-		StartCoroutine(getImageCacheCoroutine(obj,url,targetNotify,callbackFunction,appName,urlMarket));
+	public void getImageCache(IntroScreenButton button, string url,GameObject targetNotify, string callbackFunction, string appName, string urlMarket){
+		StartCoroutine(getImageCacheCoroutine(button,url,targetNotify,callbackFunction,appName,urlMarket));
 	}
 
-	IEnumerator getImageCacheCoroutine(IntroScreenButton obj, string url,GameObject targetNotify, string callbackFunction, string appName, string urlMarket){
+	IEnumerator getImageCacheCoroutine(IntroScreenButton button, string url,GameObject targetNotify, string callbackFunction, string appName, string urlMarket){
 		byte[] b = null;
 		if (string.IsNullOrEmpty(url)){
 			b = new byte[0];
@@ -84,9 +84,9 @@ public class IntroScreenImageCacheManager: MonoBehaviour
 		}
 		
 		if (b.Length > 10){
-			obj.setImageAndLabelInList(b,appName,urlMarket);
+			button.setImageAndLabelInList(b,appName,urlMarket);
 		} else {
-			obj.setImageAndLabelInList(null,appName,urlMarket);
+			button.setImageAndLabelInList(null,appName,urlMarket);
         }
 	}
 	

@@ -212,15 +212,15 @@ public class MagmaIntroScreen : MonoBehaviour
 												// An element that is not an object yields null here,
 												// and the ContainsKey call on the next line would
 												// then throw.
-												Dictionary<string,object> item2 = item as Dictionary<string,object>;
-												if (item2.ContainsKey ("appid") && item2.ContainsKey ("name") && item2.ContainsKey ("pname") && item2.ContainsKey ("url") && item2.ContainsKey ("iconurl")) {
-														preHome.preHomeItem _i = new preHome.preHomeItem ();
-														_i.appid = item2 ["appid"].ToString ();
-														_i.name = item2 ["name"].ToString ();
-														_i.pname = item2 ["pname"].ToString ();
-														_i.url = item2 ["url"].ToString ();
-														_i.iconurl = item2 ["iconurl"].ToString ();
-														apiPreHome.items.Add (_i);
+												Dictionary<string,object> itemData = item as Dictionary<string,object>;
+												if (itemData.ContainsKey ("appid") && itemData.ContainsKey ("name") && itemData.ContainsKey ("pname") && itemData.ContainsKey ("url") && itemData.ContainsKey ("iconurl")) {
+														preHome.preHomeItem newItem = new preHome.preHomeItem ();
+														newItem.appid = itemData ["appid"].ToString ();
+														newItem.name = itemData ["name"].ToString ();
+														newItem.pname = itemData ["pname"].ToString ();
+														newItem.url = itemData ["url"].ToString ();
+														newItem.iconurl = itemData ["iconurl"].ToString ();
+														apiPreHome.items.Add (newItem);
 												}
 														
 
