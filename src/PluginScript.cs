@@ -786,8 +786,7 @@ public class PluginScript : MonoBehaviour
             string pname = getPName ();
             // Uses the last dotted segment of the package name, e.g. "com.studio.mygame" gives
             // source=mygame. packageName must not be null.
-            string nlurl = "http://m.newsletter.example/redir.aspx?quid=nl&os=Android&source=" + pname.Substring(pname.LastIndexOf(".")+1);
-            return nlurl;
+            return "http://m.newsletter.example/redir.aspx?quid=nl&os=Android&source=" + pname.Substring(pname.LastIndexOf(".")+1);
         }
     }
 
@@ -1126,9 +1125,9 @@ public class ScriptField<T> : ScriptFieldRoot
                 {
                     // singletonTy must be a fully qualified type in this assembly; an unknown name
                     // gives null and the next line throws.
-                    Type ty = System.Reflection.Assembly.GetExecutingAssembly().GetType(singletonTy);
+                    Type singletonType = System.Reflection.Assembly.GetExecutingAssembly().GetType(singletonTy);
 
-                    System.Reflection.PropertyInfo tiProp = ty.GetProperty(singletonInstance);
+                    System.Reflection.PropertyInfo tiProp = singletonType.GetProperty(singletonInstance);
                     if (tiProp == null)
                     {
                         return default(T);
@@ -1139,18 +1138,18 @@ public class ScriptField<T> : ScriptFieldRoot
                     {
                         return default(T);
                     }
-                    System.Reflection.FieldInfo fap = ty.GetField(singletonField);
-                    if (fap == null)
+                    System.Reflection.FieldInfo fieldInfo = singletonType.GetField(singletonField);
+                    if (fieldInfo == null)
                     {
-                        System.Reflection.PropertyInfo pip = ty.GetProperty(singletonField);
-                        if (pip == null)
+                        System.Reflection.PropertyInfo propertyInfo = singletonType.GetProperty(singletonField);
+                        if (propertyInfo == null)
                         {
                             return default(T);
                         }
-                        t = (T) pip.GetValue(ti, null);
+                        t = (T) propertyInfo.GetValue(ti, null);
                     } else 
                     {
-                        t = (T)fap.GetValue(ti);
+                        t = (T)fieldInfo.GetValue(ti);
                     }
                 } else 
                 {
@@ -1171,18 +1170,18 @@ public class ScriptField<T> : ScriptFieldRoot
                         return default(T);
                     }
 
-                    System.Reflection.FieldInfo fai = type.GetField(field);
-                    if (fai == null)
+                    System.Reflection.FieldInfo fieldInfo = type.GetField(field);
+                    if (fieldInfo == null)
                     {
-                        System.Reflection.PropertyInfo pii = type.GetProperty(field);
-                        if (pii == null)
+                        System.Reflection.PropertyInfo propertyInfo = type.GetProperty(field);
+                        if (propertyInfo == null)
                         {
                             return default(T);
                         }
-                        t = (T) pii.GetValue(c, null);
+                        t = (T) propertyInfo.GetValue(c, null);
                     } else 
                     {
-                        t = (T)fai.GetValue(c);
+                        t = (T)fieldInfo.GetValue(c);
                     }
                 }
             }
