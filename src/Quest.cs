@@ -70,11 +70,11 @@ public class Quest : MonoBehaviour {
             List<incrementable> li = new List<incrementable>();
             foreach (A a in recompenseA)
             {
-                li.Add((incrementable)a);
+                li.Add(a);
             }
             foreach (B b in recompenseB)
             {
-                li.Add((incrementable)b);
+                li.Add(b);
             }
 
 			return li;
@@ -93,8 +93,7 @@ public class Quest : MonoBehaviour {
             int i = 0;
             foreach (incrementable inc in recompenses)
             {
-                byte[] tmp = BitConverter.GetBytes(inc.increment);
-                foreach (byte b in tmp)
+                foreach (byte b in BitConverter.GetBytes(inc.increment))
                 {
                     ret[i++] = b;
                 }

@@ -123,8 +123,7 @@ public class QuestEvents : MonoBehaviour {
 		{
             // Tracks spending when depense is true, otherwise spent plus the current balance,
             // taken as total earnings.
-            int tmp = (depense ? pref.f.spent : pref.f.spent + val);
-			changed(tmp);
+			changed(depense ? pref.f.spent : pref.f.spent + val);
 		}
 
     }
@@ -161,10 +160,10 @@ public class QuestEvents : MonoBehaviour {
 		synchronized = true;
 		foreach (PropRoot val in properties)
 		{
-			string str = PluginScript.Instance.idandroid_of_event(val.vnt);
+			string eventId = PluginScript.Instance.idandroid_of_event(val.vnt);
 			foreach (GameServices.Events.Event e in li)
 			{
-				if (e.id == str)
+				if (e.id == eventId)
 				{
 					val.Sync(e);
 				}
