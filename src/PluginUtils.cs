@@ -156,11 +156,11 @@ public class PluginUtils : MonoBehaviour
 	        // In the share text, "%1s" becomes the app name and "%2s" the share link. For example,
 	        // "Play %1s %2s" becomes "Play <app name> <link>".
 	        string appName = this.app_name.str;
-	        string tmp = this.res_share.str;
-	        tmp = tmp.Replace("%1s", appName);
-	        tmp = tmp.Replace("%2s", PluginScript.Instance.googlshare);
-	        print(tmp);
-	        PluginScript.Instance.share(tmp, this.share_subject.str.Replace("%1s", appName), this.share_title.str.Replace("%1s", appName), PluginScript.Instance.googlshare);
+	        string shareText = this.res_share.str;
+	        shareText = shareText.Replace("%1s", appName);
+	        shareText = shareText.Replace("%2s", PluginScript.Instance.googlshare);
+	        print(shareText);
+	        PluginScript.Instance.share(shareText, this.share_subject.str.Replace("%1s", appName), this.share_title.str.Replace("%1s", appName), PluginScript.Instance.googlshare);
 			locked=false;
 		});
     }
