@@ -77,16 +77,16 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
             }
 
             // LoadImage replaces this 72x72 size with the size of the stored image.
-            Texture2D tmp = new Texture2D(72, 72, TextureFormat.ARGB32, false);
+            Texture2D texture = new Texture2D(72, 72, TextureFormat.ARGB32, false);
             string path = Application.persistentDataPath + "/" + filename;
             byte[] data;
             using (FileStream input = File.OpenRead(path))
             {
                 data = ReadFully(input);
             }
-            tmp.LoadImage(data);
+            texture.LoadImage(data);
 
-            s.mainTexture = tmp;
+            s.mainTexture = texture;
 
             s.alpha = 1;
 
@@ -181,7 +181,7 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
             return string.Empty;
         }
 
-        StringBuilder nonAlphanumericPortion = new StringBuilder();
+        StringBuilder alphanumeric = new StringBuilder();
         string checker = null;
 
         // Trimming and lowercasing first makes URLs differing only in case or edge spaces share a
@@ -193,15 +193,15 @@ public class ZALRIVIAImgCacheManager : MonoBehaviour {
             char c = checker[x];
             if ("abcdefghijklmnopqrstuvwxyz1234567890".Contains(c.ToString()))
             {
-                nonAlphanumericPortion.Append(c);
+                alphanumeric.Append(c);
             }
             else
             {
                 // Any other character is kept as its code, so "a/b" and "a.b" get files of their own.
-                nonAlphanumericPortion.Append('_').Append(((int)c).ToString("x4"));
+                alphanumeric.Append('_').Append(((int)c).ToString("x4"));
             }
         }
 
-        return nonAlphanumericPortion.ToString();
+        return alphanumeric.ToString();
     }
 }
