@@ -107,18 +107,18 @@ public class ShipSelector : MonoBehaviour
             // The integer part indexes LevelsPower, so LevelsPower needs an entry for each whole
             // power value. The fraction adds powerPerLevel proportionally. Example: power 1.5,
             // LevelsPower[1] 2 and powerPerLevel 1 give 2.5.
-            int a = (int)currentShipPower;
-            float b = currentShipPower - a;
-            float mult = LevelsPower[a] + b * powerPerLevel;
+            int level = (int)currentShipPower;
+            float fraction = currentShipPower - level;
+            float mult = LevelsPower[level] + fraction * powerPerLevel;
 
             // Ship 0 is divided by 3 from power 2 on. Ship 1 is divided by 2 at level 1 and by 3
             // from level 2.
             if (_currentSelected == 0 && currentShipPower >= 2)
                 mult /= 3f;
             else if (_currentSelected == 1)
-                if (a == 1)
+                if (level == 1)
                     mult /= 2f;
-                else if (a >= 2)
+                else if (level >= 2)
                     mult /= 3f;
             return mult;
         }
@@ -250,13 +250,13 @@ public class ShipSelector : MonoBehaviour
         // destroyed, so a count below 4 must match a destroyed indicator.
         if (_shipAvailable == 4)
             return -1;
-        bool b = false;
+        bool released = false;
         int id;
         do
         {
             id = Random.Range(0, 4);
-            b = indicators[id].release(anim);
-        } while (!b);
+            released = indicators[id].release(anim);
+        } while (!released);
         _shipAvailable++;
         return id;
     }
