@@ -139,27 +139,27 @@ public class Scrolling : MonoBehaviour
 
 		if (block_adding_enabled)
 		{
-			ScrollingBlock scroll_tmp = null;
+			ScrollingBlock new_block = null;
 			// A block queued by ReachBlock is spawned once and becomes the target. The queue slot
 			// is cleared just after.
 			if (_scrolling_block_to_add != null)
 			{
-				scroll_tmp = Pool.Instance.GetInstance(_scrolling_block_to_add.GetComponent<PooledGameobject>()).GetComponent<ScrollingBlock>();
-				_target_block = scroll_tmp;
+				new_block = Pool.Instance.GetInstance(_scrolling_block_to_add.GetComponent<PooledGameobject>()).GetComponent<ScrollingBlock>();
+				_target_block = new_block;
 			}
 			else
 			{
-				scroll_tmp = Pool.Instance.GetInstance(getBlocName()).GetComponent<ScrollingBlock>();
+				new_block = Pool.Instance.GetInstance(getBlocName()).GetComponent<ScrollingBlock>();
 			}
 
 			// The new block sits flush on the farthest covered edge. For example, with negative
 			// speed, a top at 50 and height 20, the centre is y 60 plus HeightOffset, at z 250.
-			scroll_tmp.Move(new Vector3(0f + scroll_tmp.WidthOffset, GetFarthestPointCovered((Speed.y >= 0 ? 2 : 8)) + scroll_tmp.Height / 2f * (Speed.y >= 0 ? -1f : 1f) + scroll_tmp.HeightOffset, 250f));
+			new_block.Move(new Vector3(0f + new_block.WidthOffset, GetFarthestPointCovered((Speed.y >= 0 ? 2 : 8)) + new_block.Height / 2f * (Speed.y >= 0 ? -1f : 1f) + new_block.HeightOffset, 250f));
 			_scrolling_block_to_add = null;
 
-			Blocks.Add(scroll_tmp);
+			Blocks.Add(new_block);
 
-            testBlockException(scroll_tmp);
+            testBlockException(new_block);
 		}
 	}
 
@@ -186,11 +186,11 @@ public class Scrolling : MonoBehaviour
         int i = GameManager.Instance.currentLevel - 1;
         Speed.y = -blocsList[i].speed;
         SceneryCamera.transform.position = blocsList[i].position;
-        ScrollingBlock scroll_tmp = Pool.Instance.GetInstance(getBlocName()).GetComponent<ScrollingBlock>();
+        ScrollingBlock new_block = Pool.Instance.GetInstance(getBlocName()).GetComponent<ScrollingBlock>();
         // The first block's bottom is aligned on the bottom of the screen bounds.
-        scroll_tmp.Move(new Vector3(0f + scroll_tmp.WidthOffset, _frustrum_bounds.min.y + scroll_tmp.Height / 2f + scroll_tmp.HeightOffset, 250f));
-        Blocks.Add(scroll_tmp);
-        testBlockException(scroll_tmp);
+        new_block.Move(new Vector3(0f + new_block.WidthOffset, _frustrum_bounds.min.y + new_block.Height / 2f + new_block.HeightOffset, 250f));
+        Blocks.Add(new_block);
+        testBlockException(new_block);
     }
 
     public void ReachBlock(ScrollingBlock p_block, float p_time, float p_height_offset, Boss.ScrollEndedDelegate p_delegate)
@@ -273,9 +273,9 @@ public class Scrolling : MonoBehaviour
 
         // The integer Random.Range excludes its max, so count 4 picks 1 to 4. An id of 7 gives
         // "<name>_Bloc_07".
-        int x = id < 0 ? UnityEngine.Random.Range(1, max) : id;
+        int bloc_number = id < 0 ? UnityEngine.Random.Range(1, max) : id;
         
-		return stage_name+"_Bloc_" + x.ToString("D2");
+		return stage_name+"_Bloc_" + bloc_number.ToString("D2");
     }
 
     // masque les nuages du bloc sur le niveau de boss de la planète 3
