@@ -7,14 +7,14 @@ public class TutoPhase05_2 : TutoSpawner {
     /// <summary>
     /// Counts down the remaining hands; it must match the length of _hands.
     /// </summary>
-    private int _destroyed = 3;
+    private int _handsLeft = 3;
     private GameObject[] _hands = new GameObject[3];
     private readonly int[] X_POS = new int[3]{ -65, 55, 175 };
     
     public override void OnEnable() {
         base.OnEnable();
 
-        _destroyed = _hands.Length;
+        _handsLeft = _hands.Length;
         PlayerInputs.Instance.InputInterpreter.SubscribeMouseHold(new MouseInputInterpreter.MouseHoldHandler(onMouseHold));
         showHands();
     }
@@ -46,9 +46,9 @@ public class TutoPhase05_2 : TutoSpawner {
 			Destroy(_hands[type]);
 			_hands[type] = null;
 
-			_destroyed--;
+			_handsLeft--;
 
-			if(_destroyed == 0) {
+			if(_handsLeft == 0) {
 				nextPhase();
 			}
 		}
