@@ -14,7 +14,7 @@ public class FaderBlack : MonoBehaviour {
 
 	void Awake() {
 		_color = GetComponent<TweenColor>();
-		_transition = (TransitionWidget)GetComponent<TransitionWidget>();
+		_transition = GetComponent<TransitionWidget>();
 		_transition.ResetToBeginning();
 	}
 

@@ -54,7 +54,7 @@ public class PlayerPreferenceEnum<E>: PlayerPreferenceEnumRoot
 			val_ = value;
 			initialized = true;
 			
-			SetInt(crypt, key, Convert.ToInt32(Convert.ToInt32(val_)));
+			SetInt(crypt, key, Convert.ToInt32(val_));
 			Save (crypt);
 			if (onchange_ != null)
 			{
