@@ -8,7 +8,7 @@ public partial class MusicalTime
     public static int QuarterbeatsPerBeat { get { return 4; } }
 
 	// utility function
-	public static float getBeatsTime( float p_beats ) { return ( GetBars( p_beats ) * 4f + GetBeats( p_beats ) + GetQBeats( p_beats ) / 4f ); }
+	public static float getBeatsTime( float p_beats ) { return ( GetBars( p_beats ) * BeatsPerBar + GetBeats( p_beats ) + GetQBeats( p_beats ) / QuarterbeatsPerBeat ); }
     
     // constructors
     public MusicalTime(int p_bar, int p_beat, float p_qbeat)
