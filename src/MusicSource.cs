@@ -64,11 +64,11 @@ public class MusicSource : MonoBehaviour
 	void Start ()
     {
 	}
-    void SkipTo(float p_bpm)
+    void SkipTo(float p_beats)
     {
-        // p_bpm is the time to skip, in beats. At 120 bpm, 16 gives 8 s, which is 352,800
+        // p_beats is the time to skip, in beats. At 120 bpm, 16 gives 8 s, which is 352,800
         // samples at 44100 Hz.
-        int l_new_time = (int)(MusicalTime.ToSeconds(p_bpm, Bpm) * Source.clip.frequency);
+        int l_new_time = (int)(MusicalTime.ToSeconds(p_beats, Bpm) * Source.clip.frequency);
         while (l_new_time>0)
         {
             // Each step stops at the clip's last sample. A wrap fires the end event so sequences
