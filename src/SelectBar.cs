@@ -34,7 +34,7 @@ public class SelectBar : MonoBehaviour
 	{
 		_instance = this;
 
-		for(int i = 0; i < 3; ++i)
+		for(int i = 0; i < GameManager.MAX_WORLD; ++i)
 		{
             GameObject g = Object.Instantiate(planetPoint) as GameObject;
 			
@@ -65,7 +65,7 @@ public class SelectBar : MonoBehaviour
     /// </summary>
     public void setPlanet(int id)
     {
-        for (int i = 0; i < 3; ++i)
+        for (int i = 0; i < GameManager.MAX_WORLD; ++i)
         {
             if( i == id - 1)
             {

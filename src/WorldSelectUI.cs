@@ -135,7 +135,7 @@ public class WorldSelectUI : MenuStage
             buttonRight.setToEnd();
         }
 
-        if (GameManager.selectedPlanet == 3)
+        if (GameManager.selectedPlanet == GameManager.MAX_WORLD)
         {
             buttonLeft.setToEnd();
             buttonRight.setToStart();
@@ -229,7 +229,7 @@ public class WorldSelectUI : MenuStage
                         break;
 
                     case -1:
-                        if (GameManager.selectedPlanet < 3)
+                        if (GameManager.selectedPlanet < GameManager.MAX_WORLD)
                             nextPlanet();
                         break;
                 }
@@ -263,7 +263,7 @@ public class WorldSelectUI : MenuStage
 
 		if( GameManager.selectedPlanet > 1)
 			buttonLeft.show();
-		if( GameManager.selectedPlanet < 3)
+		if( GameManager.selectedPlanet < GameManager.MAX_WORLD)
 			buttonRight.show();
     }
 	
@@ -276,7 +276,7 @@ public class WorldSelectUI : MenuStage
 
 		if( GameManager.selectedPlanet > 1)
 			buttonLeft.show();
-		if( GameManager.selectedPlanet < 3)
+		if( GameManager.selectedPlanet < GameManager.MAX_WORLD)
 			buttonRight.show();
 	}
 
@@ -298,7 +298,7 @@ public class WorldSelectUI : MenuStage
     /// </summary>
     private void nextPlanet()
     {
-        if (GameManager.selectedPlanet >= 3)
+        if (GameManager.selectedPlanet >= GameManager.MAX_WORLD)
             return;
 
         deactivate();
@@ -474,7 +474,7 @@ public class WorldSelectUI : MenuStage
     {
         if (GameManager.selectedPlanet > 1 && dir > 0)
             buttonLeft.show();
-        if (GameManager.selectedPlanet < 3 && dir < 0)
+        if (GameManager.selectedPlanet < GameManager.MAX_WORLD && dir < 0)
             buttonRight.show();
 
         if (!PrefManager.isPlanetUnlocked(GameManager.selectedPlanet))
