@@ -91,7 +91,6 @@ public abstract class UIEventHandler : MonoBehaviour
     protected void PlaySFX(SOUND_TYPE p_type)
     {
         // Nothing is played here.
-        SOUND_TYPE type = p_type;
     }
 
     //Brings a part of GUI into view.
