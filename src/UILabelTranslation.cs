@@ -10,7 +10,7 @@ public class UILabelTranslation : MonoBehaviour {
 	}
 
 	public void translate(){
-		UILabel a = GetComponent<UILabel>();
-		a.text = TextManager.translate[key];
+		UILabel label = GetComponent<UILabel>();
+		label.text = TextManager.translate[key];
 	}
 }

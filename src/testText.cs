@@ -10,14 +10,14 @@ public class testText : MonoBehaviour {
 	void Update () {
 		// Shows each distinct non-whitespace character once, in first-seen order. For example,
 		// "hello world" gives "helowrd". It runs every frame, in edit mode too.
-		string tmp = string.Empty;
+		string distinctChars = string.Empty;
 		string s = TextManager.loadString(path).Replace("\n"," ");;
 		for(int i = 0 ; i < s.Length ; i++){
 			char c = s[i];
-			if(!tmp.Contains(string.Empty+c) && !char.IsWhiteSpace(c)){
-				tmp+=c;
+			if(!distinctChars.Contains(string.Empty+c) && !char.IsWhiteSpace(c)){
+				distinctChars+=c;
 			}
 		}
-		GetComponent<Text>().text = tmp;
+		GetComponent<Text>().text = distinctChars;
 	}
 }
